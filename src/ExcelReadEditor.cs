@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no members and has no behaviour.
+/// </summary>
+public class ExcelReadEditor
+{
+}
