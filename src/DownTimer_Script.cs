@@ -65,7 +65,7 @@ public class DownTimer_Script : MonoBehaviour
             // Yields before checking, so elapsed time includes the frame just ended; time stops
             // running while gameType does not match.
             yield return null;
-            if (LevelManager_Script.Instance.gameType == GameType.EasyLevel)
+            if (LevelManager_Script.Instance.gameType == GameType.GameStart)
             {
                 currentproportion = ((float)oldTime / (float)time);
                 GameManager.manager.endTime = currentproportion;

@@ -54,19 +54,6 @@ public struct ClickSettingData
     public float DragSevenProbability;
 }
 /// <summary>
-/// 点击类型车辆
-/// </summary>
-public enum ClickType
-{
-    ClickOne=1,
-    ClickTwo,
-    ClickThree,
-    ClickFour,
-    ClickFive,
-    DragSix,
-    DragSeven
-}
-/// <summary>
 /// 车辆类型
 /// </summary>
 public enum VehicleType
@@ -74,15 +61,6 @@ public enum VehicleType
     Normal,
     Violations,
     Official
-}
-/// <summary>
-/// 游戏当前状态类型
-/// </summary>
-public enum GameType
-{
-    FirstLevel,
-    BossLevel,
-    GameEnd
 }
 
 public class LevelManager_Script : MonoBehaviour
@@ -305,8 +283,7 @@ public class LevelManager_Script : MonoBehaviour
 
     /// <summary>
     /// true selects the right lane's weights and false the left's. The result is a 0-based index
-    /// into the seven click or drag types. ClickType starts at 1, so index 0 corresponds to
-    /// ClickOne.
+    /// into the seven click or drag weights, so index 0 is ClickOneProbability.
     /// </summary>
     public int ReturnCarType(bool leftOrRight)
     {

@@ -17,7 +17,7 @@ public class LevelPlan_Script : MonoBehaviour
 
     IEnumerator UpdatePlanText()
     {
-        while (levelManager_Script.gameType == GameType.FirstLevel)
+        while (levelManager_Script.gameType == GameType.GameStart)
         {
             yield return new WaitForSeconds(0.01f);
             // This is the progress percentage. For example, 7 of 20 cars gives 35. If carIndex is
@@ -42,7 +42,7 @@ public class LevelPlan_Script : MonoBehaviour
                 SetBGSpite(0);
             }
 
-            // Once progress reaches 100, gameType leaves FirstLevel, so the loop exits after this
+            // Once progress reaches 100, gameType leaves GameStart, so the loop exits after this
             // pass and the win or boss switch runs only once.
             if (aa >= 100)
             {

@@ -118,9 +118,9 @@ public class Road_Script : MonoBehaviour
         bool start = true;
         // Base interval falls as the level progresses; it is computed once when the loop starts.
         float StartTime = LevelManager_Script.Instance.x1 * (1 - (ReturnProgress() * LevelManager_Script.Instance.x2));
-        // The loop ends when isopen goes false or the mode leaves IndependentMode, and must be
+        // The loop ends when isopen goes false or the mode leaves GameStart, and must be
         // restarted.
-        while (start && isopen && LevelManager_Script.Instance.gameType == GameType.IndependentMode)
+        while (start && isopen && LevelManager_Script.Instance.gameType == GameType.GameStart)
         {
             oldTime += Time.deltaTime;
             yield return null;
@@ -139,7 +139,7 @@ public class Road_Script : MonoBehaviour
         int first = 0;
         oldTime = 0;
         bool start = true;
-        while (start && isopen && LevelManager_Script.Instance.gameType == GameType.IndependentMode)
+        while (start && isopen && LevelManager_Script.Instance.gameType == GameType.GameStart)
         {
             oldTime += Time.deltaTime;
             yield return null;

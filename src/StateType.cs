@@ -1,3 +1,5 @@
+using UnityEngine;
+
 /// <summary>
 /// 状态类型
 /// </summary>

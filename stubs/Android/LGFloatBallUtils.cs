@@ -1,0 +1,27 @@
+// Stands in for the Java class com.ss.union.game.sdk.core.vapp.LGFloatBallUtils on the publisher
+// SDK's Android side, which is not rebuilt here. There is no screen for a ball and no ad, so it
+// gives no ad reward.
+using android.app;
+using UnityEngine;
+
+namespace com.ss.union.game.sdk.core.vapp
+{
+    public class LGFloatBallUtils
+    {
+        public static void tryShowAdVolumeInRewardVideoScene(Activity activity, AndroidJavaProxy callback)
+        {
+        }
+
+        public static void exitAdVolumeMode()
+        {
+        }
+
+        public static void createBall(Activity activity)
+        {
+        }
+
+        public static void createBall(Activity activity, int x, int y)
+        {
+        }
+    }
+}
