@@ -42,7 +42,7 @@ namespace Tests
         {
             string folder = Save(joint, levelID, maxID, 1, skill);
             Boot(folder);
-            Until(() => Active("StartButton"), 8);
+            Until(() => Active("SceneUI"), 8);
             return folder;
         }
 

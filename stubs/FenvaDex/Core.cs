@@ -21,10 +21,15 @@ namespace FenvaDex.Union
 
     public static class LGSDKCore
     {
-        // This is no Android device, so the project's own editor init runs.
+        /// <summary>
+        /// The core init for this platform: this is no Android device, so the project's own
+        /// editor init. A test may put another platform's in its place.
+        /// </summary>
+        public static LGAbsCoreInit CoreInit = new LGEditorCoreInit();
+
         public static void Init(Action<LGInitSuccessInfo> successCallBack, Action<int, string> failCallBack)
         {
-            new LGEditorCoreInit().Init(successCallBack, failCallBack);
+            CoreInit.Init(successCallBack, failCallBack);
         }
     }
 
