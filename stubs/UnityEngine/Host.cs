@@ -173,16 +173,8 @@ namespace UnityEngine
             {
                 op();
             }
-            Component[] snapshot = all.ToArray();
-            foreach (Component component in snapshot)
-            {
-                if (component is MonoBehaviour behaviour && Runs(behaviour) && !behaviour.started)
-                {
-                    behaviour.started = true;
-                    Send(behaviour, "Start");
-                }
-            }
-            foreach (Component component in snapshot)
+            RunStarts();
+            foreach (Component component in all.ToArray())
             {
                 if (component is MonoBehaviour behaviour && behaviour.started && Runs(behaviour))
                 {
@@ -242,6 +234,21 @@ namespace UnityEngine
                 }
             }
             keysDown.Clear();
+        }
+
+        /// <summary>
+        /// Start for each behaviour that has not had it, before its first Update or input event.
+        /// </summary>
+        private static void RunStarts()
+        {
+            foreach (Component component in all.ToArray())
+            {
+                if (component is MonoBehaviour behaviour && Runs(behaviour) && !behaviour.started)
+                {
+                    behaviour.started = true;
+                    Send(behaviour, "Start");
+                }
+            }
         }
 
         private static bool Runs(MonoBehaviour behaviour)
@@ -545,6 +552,7 @@ namespace UnityEngine
         /// </summary>
         public static void Click(GameObject go)
         {
+            RunStarts();
             Button button = go.GetComponent<Button>();
             if (button != null && button.enabled)
             {
@@ -561,6 +569,7 @@ namespace UnityEngine
         /// </summary>
         public static void Drag(GameObject go)
         {
+            RunStarts();
             Input.mousePosition = go.transform.position;
             Pointer<IPointerDownHandler>(go, h => h.OnPointerDown(new PointerEventData()));
             Input.mousePosition += new Vector3(Screen.width / 4, 0);
