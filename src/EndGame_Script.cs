@@ -180,8 +180,8 @@ public class EndGame_Script : MonoBehaviour
 
     }
     /// <summary>
-    /// The panel shows five times the score but four times is added to the total; the saved value
-    /// adds four times again on top.
+    /// The panel shows five times the score: the score was added when the level ended, and four
+    /// times more is added and saved here.
     /// </summary>
     public void OpenJoin( GameObject objects)
     {
@@ -189,7 +189,7 @@ public class EndGame_Script : MonoBehaviour
         addJoint.text = "x" + (gameManager.scoreIndex * 5);
         GameManager.manager.jointNumber += gameManager.scoreIndex * 4;
         // Saves straight away so the reward survives a crash before the next save.
-        GameManager.manager.loadSaveData.Joint = GameManager.manager.jointNumber + gameManager.scoreIndex * 4;
+        GameManager.manager.loadSaveData.Joint = GameManager.manager.jointNumber;
 
         GameManager.manager.GetComponent<Blogtest_Script>().SaveData();
 
