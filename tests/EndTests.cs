@@ -116,6 +116,7 @@ namespace Tests
             Play.Click("LoseMenu");
             Play.Until(() => Play.Active("SceneUI"), 1);
             Assert.Equal(2, Game.levelID);
+            Play.Wait(Scenes.FrameLength);
             Assert.Equal("当前第2关", Play.Text("LevelTip"));
             Play.NoErrors();
         }
@@ -156,6 +157,7 @@ namespace Tests
             Play.Click("Collect");
             Play.Until(() => !Host.IsLoaded("FirstLevel") && Play.Active("SceneUI"), 1);
             Assert.False(Host.IsLoaded("GameEnd"));
+            Play.Wait(Scenes.FrameLength);
             Assert.Equal((2 + score * 5).ToString(), Play.Text("Points"));
             Play.NoErrors();
         }
