@@ -39,10 +39,10 @@ public class UI_Manager : MonoBehaviour
         manager.uI_Manager = this;
 
         BGMusicAudio.value = manager.loadSaveData.SettingMainAduio;
-        // Only the background-music slider writes its value back; GameMusicAudio gets an initial
-        // value but no listener.
+        // Each slider writes its value back to the saved settings.
         BGMusicAudio.onValueChanged.AddListener(BGMusicData);
         GameMusicAudio.value = manager.loadSaveData.SettingGameAudio;
+        GameMusicAudio.onValueChanged.AddListener(GameMusicData);
     }
 
     //刷新UI
