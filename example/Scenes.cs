@@ -271,22 +271,20 @@ public static class Scenes
         manager.MainAudio = music;
 
         Transform canvas = Canvas("Canvas").transform;
-        // The start button's parent is MainUIObject, which GameClick_Script hides once a level has
-        // loaded; startUI is what StartGame shows and CloseDefaultUI hides.
-        GameObject mainUI = Ui("MainUI", canvas, Screen.width, Screen.height);
-        manager.MainUIObject = mainUI;
-        GameObject startUI = Hidden(Ui("StartUI", canvas, Screen.width, Screen.height));
-        manager.startUI = new List<GameObject> { startUI };
-        GameObject startButton = ButtonOn("StartButton", mainUI.transform, null).gameObject;
-        GameClick_Script gameClick = startButton.AddComponent<GameClick_Script>();
-        startButton.GetComponent<Button>().onClick.AddListener(gameClick.GameStartClickFunction);
-        gameClick.text = startButton.transform.GetChild(0).GetComponent<Text>();
+        GameObject menu = Ui("Menu", canvas, Screen.width, Screen.height);
+        manager.MainUIObject = menu;
+        GameObject mainUI = Hidden(Ui("MainUI", menu.transform, Screen.width, Screen.height));
+        manager.startUI = new List<GameObject> { mainUI };
+        // GameClick_Script hides its parent once the level has loaded, and its coroutines must
+        // outlive CloseDefaultUI hiding startUI, so it sits beside the start screen, not in it.
+        GameClick_Script gameClick = Ui("GameClick", menu.transform).AddComponent<GameClick_Script>();
+        ButtonOn("StartButton", mainUI.transform, gameClick.GameStartClickFunction);
         manager.gameClick_Script = gameClick;
-        Text points = Label("Points", startUI.transform);
+        Text points = Label("Points", mainUI.transform);
         points.gameObject.AddComponent<Set_Joint>().text = points;
-        Text levelTip = Label("LevelTip", startUI.transform);
+        Text levelTip = Label("LevelTip", mainUI.transform);
         levelTip.gameObject.AddComponent<SetLevelTipText>().text = levelTip;
-        Label("Version", startUI.transform).gameObject.AddComponent<GetVersion_Script>();
+        Label("Version", mainUI.transform).gameObject.AddComponent<GetVersion_Script>();
 
         GameObject loading = Ui("Loading", canvas, Screen.width, Screen.height);
         GameObject bar = Ui("LoadingBar", loading.transform, 800, 40);

@@ -67,7 +67,7 @@ namespace Tests
             Assert.Equal(1f, bar.value);
             Assert.Equal("100%", Play.Text("Percent"));
             Assert.Contains(values, v => v > 0.2f && v < 0.8f);
-            Assert.False(Play.Active("StartUI"));
+            Assert.False(Play.Active("MainUI"));
             Play.NoErrors();
         }
 
@@ -91,7 +91,7 @@ namespace Tests
             Assert.False(Play.Active("XieYi"));
             Assert.Equal(1, GameManager.manager.XY);
             Assert.Contains("\"XY\":1", Play.SaveText(folder));
-            Assert.True(Play.Active("StartUI"));
+            Assert.True(Play.Active("MainUI"));
             Assert.Equal("InitSuccess", Play.Text("SDKText"));
             Play.Wait(0.1f);
             Assert.Equal("get device Verified onSuc isRealNameVerified:False---isAdult:False", Play.Text("SDKText"));
