@@ -548,7 +548,7 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// A Button's onClick, or a pointer down and up on the object (a tap).
+        /// A Button's onClick, or a pointer down, up and click on the object (a tap).
         /// </summary>
         public static void Click(GameObject go)
         {
@@ -562,6 +562,7 @@ namespace UnityEngine
             Input.mousePosition = go.transform.position;
             Pointer<IPointerDownHandler>(go, h => h.OnPointerDown(new PointerEventData()));
             Pointer<IPointerUpHandler>(go, h => h.OnPointerUp(new PointerEventData()));
+            Pointer<IPointerClickHandler>(go, h => h.OnPointerClick(new PointerEventData()));
         }
 
         /// <summary>

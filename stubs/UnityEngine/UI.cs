@@ -75,6 +75,11 @@ namespace UnityEngine.EventSystems
     {
         void OnDrag(PointerEventData eventData);
     }
+
+    public interface IPointerClickHandler : IEventSystemHandler
+    {
+        void OnPointerClick(PointerEventData eventData);
+    }
 }
 
 namespace UnityEngine.UI
@@ -105,9 +110,17 @@ namespace UnityEngine.UI
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
     }
 
-    public class Toggle : Behaviour
+    /// <summary>
+    /// A click (pointer down and up on it) flips isOn.
+    /// </summary>
+    public class Toggle : Behaviour, IPointerClickHandler
     {
         public bool isOn;
+
+        public void OnPointerClick(PointerEventData eventData)
+        {
+            isOn = !isOn;
+        }
     }
 
     public class ScrollRect : Behaviour
