@@ -1,7 +1,10 @@
 // The start: a console program that does the host's part. It boots the game on the engine
 // stand-in and reads typed commands on standard input as the player's input and screen:
 //   wait SECONDS | click NAME | drag NAME | key KEY | show | quit
+// "click NAME N" names the Nth active object of that name, when several share it.
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
@@ -24,7 +27,7 @@ public static class Program
                     break;
                 case "click":
                 case "drag":
-                    GameObject target = Host.Find(argument);
+                    GameObject target = Target(argument);
                     if (target == null)
                     {
                         Console.WriteLine("no active object named " + argument);
@@ -59,6 +62,22 @@ public static class Program
         {
             Application.Quit();
         }
+    }
+
+    static GameObject Target(string argument)
+    {
+        int space = argument.LastIndexOf(' ');
+        int index;
+        if (Host.Find(argument) != null || space < 0 || !int.TryParse(argument.Substring(space + 1), out index))
+        {
+            return Host.Find(argument);
+        }
+        List<GameObject> named = new List<GameObject>();
+        foreach (GameObject root in Host.Roots())
+        {
+            named.AddRange(Array.FindAll(root.GetComponentsInChildren<Transform>(), t => t.name == argument.Substring(0, space)).Select(t => t.gameObject));
+        }
+        return index >= 1 && index <= named.Count ? named[index - 1] : null;
     }
 
     /// <summary>
