@@ -163,8 +163,18 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// Adds first the components that the type's RequireComponent names and the object lacks.
+        /// </summary>
         public Component AddComponent(Type type)
         {
+            foreach (RequireComponent require in type.GetCustomAttributes(typeof(RequireComponent), true))
+            {
+                if (!components.Exists(c => require.m_Type0.IsInstanceOfType(c)))
+                {
+                    AddComponent(require.m_Type0);
+                }
+            }
             Component component = (Component)Activator.CreateInstance(type);
             Attach(component);
             if (IsLive && activeInHierarchy)
