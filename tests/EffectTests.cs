@@ -5,7 +5,14 @@ namespace Tests
 {
     public class EffectTests
     {
-        static ParticleSystem Particles(GameObject go, float duration, float lifetime)
+        public static GameObject Under(GameObject parent, string name)
+        {
+            GameObject go = new GameObject(name);
+            go.transform.SetParent(parent.transform);
+            return go;
+        }
+
+        public static ParticleSystem Particles(GameObject go, float duration, float lifetime)
         {
             ParticleSystem system = go.GetComponent<ParticleSystem>() ?? go.AddComponent<ParticleSystem>();
             system.duration = duration;
@@ -14,35 +21,24 @@ namespace Tests
         }
 
         [Fact]
-        public void ShurikenEffectIsDestroyedOnceItsParticlesDie()
+        public void ShurikenEffectIsDestroyedOrDeactivatedOnceItsParticlesDie()
         {
             Play.Boot(Play.NewSave());
             GameObject effect = new GameObject("Effect");
-            GameObject sparks = new GameObject("Sparks");
-            sparks.transform.SetParent(effect.transform);
+            GameObject sparks = Under(effect, "Sparks");
             Particles(sparks, 0.3f, 1f);
             effect.AddComponent<CFX_AutoDestructShuriken>();
             Particles(effect, 0.3f, 0.3f);
-            Play.Wait(1.4f);
+            GameObject pooled = new GameObject("Pooled");
+            pooled.AddComponent<CFX_AutoDestructShuriken>().OnlyDeactivate = true;
+            Particles(pooled, 0.3f, 0.3f);
+            Play.Wait(0.9f);
+            Assert.True(pooled.activeSelf);
+            Play.Wait(0.5f);
             Assert.True(effect != null);
+            Assert.False(pooled.activeSelf);
             Play.Wait(0.2f);
-            Assert.True(effect == null);
-            Assert.True(sparks == null);
-            Play.NoErrors();
-        }
-
-        [Fact]
-        public void OnlyDeactivateHidesTheEffectInstead()
-        {
-            Play.Boot(Play.NewSave());
-            GameObject effect = new GameObject("Effect");
-            effect.AddComponent<CFX_AutoDestructShuriken>().OnlyDeactivate = true;
-            Particles(effect, 0.2f, 0.2f);
-            Play.Wait(0.4f);
-            Assert.True(effect.activeSelf);
-            Play.Wait(0.2f);
-            Assert.False(effect.activeSelf);
-            Assert.True(effect != null);
+            Assert.True(effect == null && sparks == null && pooled != null);
             Play.NoErrors();
         }
 
@@ -110,19 +106,14 @@ namespace Tests
             drift.axis = new Vector3(1, 1, 0);
             drift.baseDir = new Vector3(0, 0, 2);
             drift.gravity = true;
-            CFX_Demo_Translate move = new GameObject("Move").AddComponent<CFX_Demo_Translate>();
+            Transform move = new GameObject("Move").AddComponent<CFX_Demo_Translate>().transform;
             Play.Wait(1);
             Vector3 angles = turn.transform.eulerAngles;
-            Assert.InRange(angles.x, 10, 20);
-            Assert.InRange(angles.y, 20, 40);
-            Assert.InRange(angles.z, 30, 60);
-            Vector3 drifted = drift.transform.position - Physics.gravity;
-            Assert.InRange(drifted.x, 0, 1);
-            Assert.InRange(drifted.y, 0, 1);
-            Assert.InRange(drifted.x * drifted.x + drifted.y * drifted.y, 0, 1.001f);
-            Assert.Equal(2, drifted.z, 2);
-            Assert.Equal(new Vector3(0, 0, 30).ToString(), move.transform.position.ToString());
-            Assert.Equal(0, move.transform.localEulerAngles.x, 2);
+            Assert.True(angles.x >= 10 && angles.x <= 20 && angles.y >= 20 && angles.y <= 40 && angles.z >= 30 && angles.z <= 60, angles.ToString());
+            Vector3 dir = drift.transform.position - Physics.gravity;
+            Assert.True(dir.x >= 0 && dir.y >= 0 && dir.x * dir.x + dir.y * dir.y <= 1.001f, dir.ToString());
+            Assert.Equal(2, dir.z, 2);
+            Assert.Equal("(0.00, 0.00, 30.00) 0", move.position + " " + move.localEulerAngles.x);
             Play.NoErrors();
         }
     }

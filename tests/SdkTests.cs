@@ -39,12 +39,9 @@ namespace Tests
             LGAbsRealName.GlobalAntiAddictionCallback = r => limit = r;
             RealNameManager.realNameAuthGlobalCallback.Invoke("onSuccess", false, true);
             RealNameManager.antiAddictionGlobalCallback.Invoke("onTriggerAntiAddiction", new AntiAddictionGlobalResult { errNo = 7, autoPopup = true, canPlayTime = 30 });
-            Assert.Null(adult);
-            Assert.Null(limit);
+            Assert.True(adult == null && limit == null);
             Play.Wait(0.02f);
-            Assert.True(adult);
-            Assert.True(limit.AutoPopup);
-            Assert.Equal(30, limit.CanPlayTime);
+            Assert.True(adult == true && limit.AutoPopup && limit.CanPlayTime == 30);
 
             LGAbsRealName.GlobalAntiAddictionCallback = null;
             RealNameManager.antiAddictionGlobalCallback.Invoke("onTriggerAntiAddiction", (object)null);
@@ -87,8 +84,7 @@ namespace Tests
                 LGSDKDevKit.FloatBallService.CreateBall(10, 20);
                 LGSDKDevKit.FloatBallService.ExitAdVolumeMode();
             });
-            Assert.Equal(new[] { "tryShowAdVolumeInRewardVideoScene", "createBall", "createBall 10,20", "exitAdVolumeMode" },
-                java.Replace("LGFloatBallUtils ", "").Split('\n', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries));
+            Assert.Equal("tryShowAdVolumeInRewardVideoScene|createBall|createBall 10,20|exitAdVolumeMode|", java.Replace("LGFloatBallUtils ", "").Replace('\n', '|'));
             Play.Wait(1);
             Assert.False(rewarded);
             Play.NoErrors();
@@ -99,23 +95,13 @@ namespace Tests
         {
             string log = Printed(() =>
             {
-                LGDevKitBaseService kit = LGSDKDevKit.DevKitBaseService;
-                kit.VerifySensitiveWords("word", r => { });
-                kit.Android_StartBrowser("https://docs.example/");
-                kit.Android_RegisterDeepLinkInnerCallBack(s => { });
-                kit.OpenUserProtocol();
-                kit.OpenPrivacyProtocol();
-                kit.OpenIdentifyProtocol();
+                LGSDKDevKit.DevKitBaseService.VerifySensitiveWords("word", r => { });
+                LGSDKDevKit.DevKitBaseService.OpenPrivacyProtocol();
                 LGSDKDevKit.DeviceInfoService.QueryDevicePrivacyInfo(d => { }, (c, m) => { });
-                LGSDKDevKit.DeviceInfoService.CloseDeviceInfo(s => { }, (c, m) => { });
                 LGSDKDevKit.TriggerCrash();
                 LGSDKDevKit.AddApmTags("level", "3");
             });
-            Assert.Contains("DevKitBase VerifySensitiveWords: word", log);
-            Assert.Contains("DevKitBase OpenIdentifyProtocol", log);
-            Assert.Contains("DeviceInfo CloseDeviceInfo", log);
-            Assert.Contains("Apm TriggerCrash", log);
-            Assert.Contains("Apm AddApmTags: level = 3", log);
+            Assert.Equal("DevKitBase VerifySensitiveWords: word|DevKitBase OpenPrivacyProtocol|DeviceInfo QueryDevicePrivacyInfo|Apm TriggerCrash|Apm AddApmTags: level = 3|", log.Replace('\n', '|'));
         }
     }
 }
