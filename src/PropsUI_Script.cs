@@ -18,7 +18,7 @@ public class PropsUI_Script : Props_Script
         {
             case PropsType.LJF:
                 time = propsSetting.propsSustainTime.LJFSustainTime;
-                buffindex = propsSetting.propsIndex.BHZIndex;
+                buffindex = propsSetting.propsIndex.LJFIndex;
                 levelManager_Script.buffScript.LJFBuff_Script = this;
                 levelManager_Script.LJFBuffOpenOrClose = true;
                 break;
@@ -30,7 +30,7 @@ public class PropsUI_Script : Props_Script
                 break;
             case PropsType.ZLP:
                 time = propsSetting.propsSustainTime.ZLPSustainTime;
-                buffindex = propsSetting.propsIndex.BHZIndex;
+                buffindex = propsSetting.propsIndex.ZLPIndex;
                 levelManager_Script.buffScript.ZLP_Script = this;
                 levelManager_Script.ZLPBuffOpenOrClose = true;
                 break;
