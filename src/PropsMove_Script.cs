@@ -163,8 +163,8 @@ public class PropsMove_Script : Props_Script, IPointerDownHandler
         //获取该组件
         AudioSource audioSource = audio.GetComponent<AudioSource>();
         audioSource.enabled = true;
-        // With closeOrOpen true the clip is assigned and looped. Otherwise the clip is not
-        // assigned here and AudioPlay_Script is added.
+        // With closeOrOpen true the clip is looped. Otherwise it plays once and AudioPlay_Script
+        // is added.
         if (closeOrOpen)
         {
             audioSource.clip = audioClip;
@@ -172,6 +172,7 @@ public class PropsMove_Script : Props_Script, IPointerDownHandler
         }
         else
         {
+            audioSource.clip = audioClip;
             audioSource.loop = false;
             audio.AddComponent<AudioPlay_Script>();
         }
