@@ -381,7 +381,6 @@ public class Car_Script : MonoBehaviour
                 {
                     OffCarClickFunction();
                     InstanceAudio(GameManager.manager.audioList.WuBaoHuZhaoCheliang);
-                    OffCarClickFunction();
                 }
                 else if (levelManager_Script.buffScript.BHZ_Script.SubBuffIndex(1))
                 {
