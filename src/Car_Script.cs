@@ -884,10 +884,10 @@ public class Car_Script : MonoBehaviour
                     if ((selfRect.anchoredPosition.y - distance > endPos && data != 0) || StartTime < newTime)
                     {
                         Destroy(this.gameObject);
-                        // Passing the top edge counts as success only when boosIsClose is set.
+                        // Passing the top edge loses only when boosIsClose is set.
                         if (levelManager_Script.bossLevelSetting.boosIsClose)
                         {
-                            levelManager_Script.GameCloseOrGameSuncess(true);
+                            levelManager_Script.GameCloseOrGameSuncess(false);
                         }
                         Destroy(this.gameObject);
                     }
@@ -895,7 +895,7 @@ public class Car_Script : MonoBehaviour
                 case CarDirection.Right:
                     startPos = Screen.height / 2 + selfRect.sizeDelta.y / 2;
                     endPos = 0 - Screen.height / 2 - selfRect.sizeDelta.y / 2;
-                    distance = (startPos - endPos) / (StartTime ) * newTime;
+                    distance = (startPos - endPos) / (StartTime ) * Time.deltaTime;
 
                     if (data != 0)
                     {
