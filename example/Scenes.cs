@@ -145,6 +145,7 @@ public static class Scenes
         script.carAnimationSetting = new CarAnimationSetting { time = 0.1f, twotime = 0.1f, startscale = 0.9f, Maxscale = 1.1f, endscale = 1f };
         SetCarSize_Script size = car.AddComponent<SetCarSize_Script>();
         size.SizeProportionX = 0.8f;
+        script.setCarSize_Script = size;
         size.sprites = new List<Sprite>();
         size.paricles = new List<Paricles>();
         GameObject hit = Particles("HitEffect", 0.5f);
