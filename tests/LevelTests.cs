@@ -286,9 +286,8 @@ namespace Tests
         [Fact]
         public void ABossGettingThroughLoses()
         {
-            Start(2);
-            Level.bossLevelSetting.boosDownTime = 30;
-            TapTo(10);
+            Start(7);
+            TapTo(20);
             Play.Wait(4);
             Assert.NotNull(Car("BossCar(Clone)", 0, "LeftEmergencyLane"));
             Play.Until(() => Level.gameType == GameType.GameEnd, 10);
