@@ -8,7 +8,7 @@ using UnityEngine;
 public class SetAudio_Script : MonoBehaviour
 {
     GameManager manager;
-    float OldValue;
+    float OldValue = -1;
 
     public AudioType audioType;
 
@@ -36,8 +36,8 @@ public class SetAudio_Script : MonoBehaviour
             switch (audioType)
             {
                 case AudioType.BGAudio:
-                    // Volume is only written when the setting changes; OldValue starts at 0, so
-                    // the first nonzero setting is always applied.
+                    // Volume is only written when the setting changes; OldValue starts at -1, which
+                    // no setting has, so the first setting is always applied.
                     if (OldValue != manager.loadSaveData.SettingMainAduio)
                     {
                         OldValue = manager.loadSaveData.SettingMainAduio;

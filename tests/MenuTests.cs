@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -59,6 +60,13 @@ namespace Tests
             Application.Quit();
             Assert.Contains("\"SettingMainAduio\":0.95,\"SettingLevelAduio\":0.95", Play.SaveText(folder));
             Play.NoErrors();
+            File.WriteAllText(Path.Combine(folder, "newjson.txt"), Play.SaveText(folder).Replace("0.95", "0"));
+            Play.Boot(folder);
+            Play.Until(() => Play.Active("SceneUI"), 8);
+            Play.Click("SettingButton");
+            Play.Wait(0.02f);
+            Assert.Equal(0f, Play.Find("SettingButton").transform.GetChild(1).GetComponent<AudioSource>().volume);
+            Assert.Equal(0f, Manager.MainAudio.GetComponent<AudioSource>().volume);
         }
 
         [Fact]
