@@ -81,7 +81,8 @@ public static class Program
     }
 
     /// <summary>
-    /// Each active object, indented under its parent, with its position and its Text.
+    /// Each active object, indented under its parent, with its position on screen in pixels from
+    /// the centre, and its Text.
     /// </summary>
     public static string Show()
     {
@@ -100,7 +101,7 @@ public static class Program
             return;
         }
         Text text = item.GetComponent<Text>();
-        screen.Append(new string(' ', depth * 2)).Append(item.name).Append(' ').Append(((Vector2)item.position).ToString());
+        screen.Append(new string(' ', depth * 2)).Append(item.name).Append(' ').Append(((Vector2)(Host.ScreenPoint(item, item.position) - new Vector3(Screen.width / 2f, Screen.height / 2f))).ToString());
         screen.AppendLine(text != null && text.text != "" ? " \"" + text.text.Replace("\n", " ") + "\"" : "");
         for (int i = 0; i < item.childCount; i++)
         {

@@ -129,7 +129,7 @@ public static class Scenes
     static GameObject Canvas(string name)
     {
         GameObject canvas = Ui(name, null, Screen.width, Screen.height);
-        canvas.AddComponent<Canvas>();
+        canvas.AddComponent<Canvas>().renderMode = RenderMode.ScreenSpaceCamera;
         canvas.AddComponent<CanvasScaler>();
         canvas.AddComponent<MainCanvas_Script>();
         return canvas;
@@ -399,6 +399,7 @@ public static class Scenes
     {
         GameObject canvas = Ui("LevelCanvas", null, Screen.width, Screen.height);
         Canvas levelCanvas = canvas.AddComponent<Canvas>();
+        levelCanvas.renderMode = RenderMode.ScreenSpaceCamera;
         LevelManager_Script level = Ui("LevelManager", canvas.transform).AddComponent<LevelManager_Script>();
         Ui("PropsManager", canvas.transform).AddComponent<PropsManager_Script>().propsUI_Scripts = new List<PropsUI_Script>();
         CaptureMode_Script capture = canvas.AddComponent<CaptureMode_Script>();

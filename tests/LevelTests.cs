@@ -125,26 +125,33 @@ namespace Tests
             Play.NoErrors();
         }
 
-        // Job 11: a tap takes one hit with the next damage sprite, particles and a mail icon; the
-        // last removes the car; an official car costs 10% of carIndex, floored, never below 0.
+        // Job 11: a tap takes one hit with the next damage sprite, particles and a mail icon that
+        // flies to the mail box and is removed there; the last removes the car; an official car
+        // costs 10% of carIndex, floored, never below 0.
         [Fact]
         public void TapsTakeHitsAndAnOfficialCarCostsTenPercent()
         {
             Start(8);
+            // A car tapped in the frame it first shows, before it has had its Start, takes the hit.
+            Car_Script fresh = null;
+            Play.Until(() => (fresh = System.Array.Find(Play.Find("LeftEmergencyLane").GetComponentsInChildren<Car_Script>(), c => c.name == "ViolationCar(Clone)" && c.GetComponent<ClickCar_Script>() == null)) != null, 15);
+            Tap(fresh);
+            Assert.Equal(1, Level.currentCarIndex);
+            Transform mail = Play.Find("Mail(Clone)").transform;
+            float far = Vector3.Distance(mail.position, Play.Find("MailBox").transform.position);
+            Play.Wait(0.5f);
+            Assert.True(Vector3.Distance(mail.position, Play.Find("MailBox").transform.position) < far);
+            Play.Until(() => mail == null, 0.5f);
             Car_Script car = Next("ViolationCar(Clone)", 2);
             int hits = car.CliclIndex;
             Sprite next = car.GetComponent<SetCarSize_Script>().sprites[0];
             Tap(car);
             Assert.Equal(hits - 1, car.CliclIndex);
-            Assert.Equal(1, Level.currentCarIndex);
+            Assert.Equal(2, Level.currentCarIndex);
             Assert.Same(next, car.carImage_Script.selfImage.sprite);
             Assert.Equal("当前车辆血量：" + (hits - 1), car.GetComponent<CarText_Script>().text1.text);
             Assert.True(car.carImage_Script.transform.localScale.x < 1);
             Assert.NotEmpty(car.GetComponentsInChildren<Particle_Script>());
-            Transform mail = Play.Find("Mail(Clone)").transform;
-            float far = Vector3.Distance(mail.position, Play.Find("MailBox").transform.position);
-            Play.Wait(0.5f);
-            Assert.True(Vector3.Distance(mail.position, Play.Find("MailBox").transform.position) < far);
             while (car)
             {
                 Tap(car);
@@ -185,7 +192,7 @@ namespace Tests
             Start(6, change: () => Props.propsProbability.LJFProbability = 1);
             Play.Click("LJFBubble(Clone)");
             Play.Wait(0.04f);
-            Assert.Same(GameManager.manager.audioList.Buff, Play.Get<AudioSource>("Audio(Clone)").clip);
+            Assert.Same(GameManager.manager.audioList.Buff, Play.Find("Sounds").transform.GetChild(0).GetComponent<AudioSource>().clip);
             PropsUI_Script icon = Play.Get<PropsUI_Script>("LJFIcon(Clone)");
             Assert.Equal("BuffSlot0", icon.transform.parent.name);
             Assert.True(Level.LJFBuffOpenOrClose && Play.Active("Tornado"));

@@ -237,16 +237,23 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Start for each behaviour that has not had it, before its first Update or input event.
+        /// Starts every behaviour not yet started, again while a Start adds new ones, so each has
+        /// had its Start before input or Update reaches it.
         /// </summary>
         private static void RunStarts()
         {
-            foreach (Component component in all.ToArray())
+            bool started = true;
+            while (started)
             {
-                if (component is MonoBehaviour behaviour && Runs(behaviour) && !behaviour.started)
+                started = false;
+                foreach (Component component in all.ToArray())
                 {
-                    behaviour.started = true;
-                    Send(behaviour, "Start");
+                    if (component is MonoBehaviour behaviour && Runs(behaviour) && !behaviour.started)
+                    {
+                        behaviour.started = true;
+                        started = true;
+                        Send(behaviour, "Start");
+                    }
                 }
             }
         }
@@ -548,7 +555,19 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// A Button's onClick, or a pointer down, up and click on the object (a tap).
+        /// Where a world point beside the object shows on screen, in pixels from the bottom left:
+        /// through its canvas's camera in camera space, as it is on an overlay canvas, and through
+        /// the main camera off any canvas.
+        /// </summary>
+        public static Vector3 ScreenPoint(Transform on, Vector3 world)
+        {
+            Canvas canvas = on.root.GetComponent<Canvas>();
+            Camera camera = canvas == null ? Camera.main : canvas.renderMode == RenderMode.ScreenSpaceCamera ? canvas.worldCamera : null;
+            return camera != null ? camera.WorldToScreenPoint(world) : world;
+        }
+
+        /// <summary>
+        /// A Button's onClick, or a pointer down, up and click at the object's screen point (a tap).
         /// </summary>
         public static void Click(GameObject go)
         {
@@ -559,7 +578,7 @@ namespace UnityEngine
                 Guard(() => button.onClick.Invoke());
                 return;
             }
-            Input.mousePosition = go.transform.position;
+            Input.mousePosition = ScreenPoint(go.transform, go.transform.position);
             Pointer<IPointerDownHandler>(go, h => h.OnPointerDown(new PointerEventData()));
             Pointer<IPointerUpHandler>(go, h => h.OnPointerUp(new PointerEventData()));
             Pointer<IPointerClickHandler>(go, h => h.OnPointerClick(new PointerEventData()));
@@ -571,7 +590,7 @@ namespace UnityEngine
         public static void Drag(GameObject go)
         {
             RunStarts();
-            Input.mousePosition = go.transform.position;
+            Input.mousePosition = ScreenPoint(go.transform, go.transform.position);
             Pointer<IPointerDownHandler>(go, h => h.OnPointerDown(new PointerEventData()));
             Input.mousePosition += new Vector3(Screen.width / 4, 0);
             Pointer<IDragHandler>(go, h => h.OnDrag(new PointerEventData()));

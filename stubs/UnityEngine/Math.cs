@@ -74,6 +74,11 @@ namespace UnityEngine
             z *= scale.z;
         }
 
+        public static Vector3 Scale(Vector3 a, Vector3 b)
+        {
+            return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
+        }
+
         public static float Distance(Vector3 a, Vector3 b)
         {
             return (a - b).magnitude;

@@ -6,10 +6,13 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     /// <summary>
-    /// Screen and world points map 1:1.
+    /// An orthographic camera looking along +z: Screen.height pixels span 2 × orthographicSize
+    /// world units, centred on the camera.
     /// </summary>
     public class Camera : Behaviour
     {
+        public float orthographicSize = 5;
+
         public static Camera main
         {
             get
@@ -27,18 +30,58 @@ namespace UnityEngine
 
         public Vector3 WorldToScreenPoint(Vector3 position)
         {
-            return position;
+            Vector3 offset = (position - transform.position) * (Screen.height / (2 * orthographicSize));
+            return new Vector3(offset.x + Screen.width / 2f, offset.y + Screen.height / 2f, position.z - transform.position.z);
         }
 
         public Vector3 ScreenToWorldPoint(Vector3 position)
         {
-            return position;
+            Vector3 offset = new Vector3(position.x - Screen.width / 2f, position.y - Screen.height / 2f) * (2 * orthographicSize / Screen.height);
+            return transform.position + new Vector3(offset.x, offset.y, position.z);
         }
     }
 
+    public enum RenderMode
+    {
+        ScreenSpaceOverlay,
+        ScreenSpaceCamera
+    }
+
+    /// <summary>
+    /// A root canvas covers the screen: in camera space with a camera, it stands the default plane
+    /// distance (100) in front of it, scaled so that Screen.height canvas units span the camera's
+    /// view; otherwise one world unit is one pixel from the screen's bottom left.
+    /// </summary>
     public class Canvas : Behaviour
     {
-        public Camera worldCamera;
+        public RenderMode renderMode;
+        private Camera view;
+
+        public Camera worldCamera
+        {
+            get { return view; }
+            set
+            {
+                view = value;
+                Place();
+            }
+        }
+
+        internal override void Wake()
+        {
+            Place();
+        }
+
+        private void Place()
+        {
+            if (transform.parent != null)
+            {
+                return;
+            }
+            Camera camera = renderMode == RenderMode.ScreenSpaceCamera ? view : null;
+            transform.position = camera != null ? camera.transform.position + new Vector3(0, 0, 100) : new Vector3(Screen.width / 2f, Screen.height / 2f);
+            transform.localScale = Vector3.one * (camera != null ? 2 * camera.orthographicSize / Screen.height : 1);
+        }
     }
 
     public class Texture2D : Object

@@ -310,12 +310,28 @@ namespace UnityEngine
         public Vector3 localScale = Vector3.one;
 
         /// <summary>
-        /// World position adds the parents' own; rotation and scale do not carry down.
+        /// World position adds the local one, scaled by the parents' scale, to the parent's;
+        /// rotation does not carry down. Along an axis the parents scale to 0, setting it gives 0.
         /// </summary>
         public Vector3 position
         {
-            get { return parentTransform == null ? localPosition : parentTransform.position + localPosition; }
-            set { localPosition = parentTransform == null ? value : value - parentTransform.position; }
+            get { return parentTransform == null ? localPosition : parentTransform.position + Vector3.Scale(parentTransform.lossyScale, localPosition); }
+            set
+            {
+                if (parentTransform == null)
+                {
+                    localPosition = value;
+                    return;
+                }
+                Vector3 offset = value - parentTransform.position;
+                Vector3 scale = parentTransform.lossyScale;
+                localPosition = new Vector3(scale.x == 0 ? 0 : offset.x / scale.x, scale.y == 0 ? 0 : offset.y / scale.y, scale.z == 0 ? 0 : offset.z / scale.z);
+            }
+        }
+
+        public Vector3 lossyScale
+        {
+            get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); }
         }
 
         public Quaternion rotation

@@ -167,8 +167,10 @@ namespace UnityEngine.UI
 
         public void OnDrag(PointerEventData eventData)
         {
-            float width = ((RectTransform)transform).sizeDelta.x;
-            value = (Input.mousePosition.x - transform.position.x) / width + 0.5f;
+            // The pointer's offset from the slider's centre, over its width on screen.
+            float centre = Host.ScreenPoint(transform, transform.position).x;
+            float half = Host.ScreenPoint(transform, transform.position + new Vector3(((RectTransform)transform).sizeDelta.x / 2 * transform.lossyScale.x, 0)).x - centre;
+            value = (Input.mousePosition.x - centre) / (2 * half) + 0.5f;
         }
     }
 }
