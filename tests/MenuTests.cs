@@ -61,8 +61,7 @@ namespace Tests
             Assert.Contains("\"SettingMainAduio\":0.95,\"SettingLevelAduio\":0.95", Play.SaveText(folder));
             Play.NoErrors();
             File.WriteAllText(Path.Combine(folder, "newjson.txt"), Play.SaveText(folder).Replace("0.95", "0"));
-            Play.Boot(folder);
-            Play.Until(() => Play.Active("SceneUI"), 8);
+            Play.ToMenu(folder);
             Play.Click("SettingButton");
             Play.Wait(0.02f);
             Assert.Equal(0f, Play.Find("SettingButton").transform.GetChild(1).GetComponent<AudioSource>().volume);

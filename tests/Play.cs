@@ -40,7 +40,11 @@ namespace Tests
         /// </summary>
         public static string ToMenu(int joint = 0, int levelID = 1, int maxID = 1, int skill = 1)
         {
-            string folder = Save(joint, levelID, maxID, 1, skill);
+            return ToMenu(Save(joint, levelID, maxID, 1, skill));
+        }
+
+        public static string ToMenu(string folder)
+        {
             Boot(folder);
             Until(() => Active("SceneUI"), 8);
             return folder;
