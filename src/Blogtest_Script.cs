@@ -47,9 +47,9 @@ public class Blogtest_Script : MonoBehaviour
 
         FileInfo jsonFile = new FileInfo(Application.persistentDataPath + "/newjson.txt");
         Debug.Log(Application.persistentDataPath);
-        // First run: defaults are level 1 everywhere, volumes at 0.5 and no joints, and they are
-        // written to disk at once.
-        if (!jsonFile.Exists)
+        // First run, or an empty save: defaults are level 1 everywhere, volumes at 0.5 and no
+        // joints, and they are written to disk at once.
+        if (!jsonFile.Exists || jsonFile.Length == 0)
         {
             jsonList.Add(new testJson(0, 1, 1, 1, 1, 0.5f, 0.5f, 1,1,0));
 
@@ -81,7 +81,7 @@ public class Blogtest_Script : MonoBehaviour
         }
         else
         {
-            StreamReader sr = new StreamReader(Application.persistentDataPath + "/newjson.txt");
+            using StreamReader sr = new StreamReader(Application.persistentDataPath + "/newjson.txt");
        
             string readStr = string.Empty;
 

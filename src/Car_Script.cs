@@ -750,7 +750,7 @@ public class Car_Script : MonoBehaviour
         }
         else
         {
-            CarClose(GameManager.manager.propsSetting.blood);
+            CarClose(CliclIndex);
         }
     }
     /// <summary>

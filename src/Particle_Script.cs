@@ -7,7 +7,11 @@ public class Particle_Script : MonoBehaviour
     void Start()
     {
         time = ParticleSystemLength();
-        Invoke("DestroySelf", time);
+        // -1 means a looping system, which plays on until its object goes.
+        if (time >= 0)
+        {
+            Invoke("DestroySelf", time);
+        }
     }
 
     private void DestroySelf()
@@ -30,9 +34,7 @@ public class Particle_Script : MonoBehaviour
                 //有一个没关循环就返回
                 if (pSys.main.loop)
                 {
-                    // Any looping system returns -1, and Invoke with a negative delay runs
-                    // DestroySelf on the next update, so looping effects are removed almost at
-                    // once.
+                    // Any looping system returns -1, so the effect is not timed out.
                     return -1;
                 }
                 //总时长 = 发射延迟 + （持续时间 或者 生命周期）

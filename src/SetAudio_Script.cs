@@ -54,7 +54,10 @@ public class SetAudio_Script : MonoBehaviour
                     // was the one that stopped them.
                     if (GameManager.manager.stopGame)
                     {
-                        stop = true;
+                        if (audioSource.isPlaying)
+                        {
+                            stop = true;
+                        }
                         audioSource.Stop();
                     }
                     else{

@@ -155,7 +155,7 @@ public class SliderAni : MonoBehaviour
                 }
 
 
-                break;
+                return;
 
             case RuntimePlatform.WindowsPlayer:
                 print("Windows");
@@ -168,7 +168,7 @@ public class SliderAni : MonoBehaviour
                 {
                     GameManager.manager.OpenXieYi();
                 }
-                break;
+                return;
 
             case RuntimePlatform.IPhonePlayer:
                 print("Iphone");

@@ -47,6 +47,12 @@ namespace Tests
             Assert.Equal(1, GameManager.manager.levelID);
             Assert.Equal(1, GameManager.manager.loadSaveData.CurrentMaxID);
             Assert.Equal(0, GameManager.manager.XY);
+
+            string empty = Play.NewSave();
+            File.WriteAllText(Path.Combine(empty, "newjson.txt"), "");
+            Play.Boot(empty);
+            Assert.Contains("\"LevelID\":1,", Play.SaveText(empty));
+            Play.NoErrors();
         }
 
         [Fact]

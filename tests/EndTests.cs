@@ -197,6 +197,9 @@ namespace Tests
         public void KeyDPausesCarsAndTimerAndResumes()
         {
             Start(5, 5);
+            AudioSource idle = Object.Instantiate(Game.audioList.AudioPrefab).GetComponent<AudioSource>();
+            idle.enabled = true;
+            idle.clip = Game.audioList.Buff;
             Play.Wait(3);
             Host.PressKey(KeyCode.D);
             Play.Wait(0.02f);
@@ -211,7 +214,9 @@ namespace Tests
             Assert.Equal(timer, Play.Text("Timer"));
             Assert.Equal(done, LevelManager_Script.Instance.currentCarIndex);
             Host.PressKey(KeyCode.D);
-            Play.Wait(1);
+            Play.Wait(0.1f);
+            Assert.False(idle.isPlaying);
+            Play.Wait(0.9f);
             Assert.Equal(1f, Time.timeScale);
             Assert.NotEqual(at, car.transform.position);
             Play.NoErrors();

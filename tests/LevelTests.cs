@@ -264,6 +264,14 @@ namespace Tests
             Assert.InRange(car.number, 21, 31);
             Play.Wait(0.6f);
             Assert.Equal(1, car.CliclIndex);
+
+            Props.blood = 9;
+            ChuiZi_Script[] hammers = null;
+            Play.Until(() => (hammers = Play.Find("LevelCanvas").GetComponentsInChildren<ChuiZi_Script>()).Length == 1 && hammers[0].transform.parent.GetComponent<Car_Script>().CliclIndex > 1, 8);
+            car = hammers[0].transform.parent.GetComponent<Car_Script>();
+            int hits = car.CliclIndex, done = Level.currentCarIndex;
+            Play.Until(() => !car, 1);
+            Assert.Equal(done + hits, Level.currentCarIndex);
             Play.NoErrors();
         }
 

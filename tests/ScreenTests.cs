@@ -112,7 +112,7 @@ namespace Tests
         }
 
         [Fact]
-        public void ParticleScriptWaitsForTheLongestSystemOrGoesAtOnceWhenOneLoops()
+        public void ParticleScriptWaitsForTheLongestSystemAndKeepsALoopingOne()
         {
             Play.Boot(Play.NewSave());
             GameObject hit = new GameObject("Hit");
@@ -127,12 +127,10 @@ namespace Tests
             EffectTests.Particles(fire, 1, 1).loop = true;
             hit.AddComponent<Particle_Script>();
             fire.AddComponent<Particle_Script>();
-            Play.Wait(0.04f);
-            Assert.True(fire == null);
-            Play.Wait(2.4f);
+            Play.Wait(2.44f);
             Assert.True(hit != null);
             Play.Wait(0.2f);
-            Assert.True(hit == null);
+            Assert.True(hit == null && fire != null);
             Play.NoErrors();
         }
 
