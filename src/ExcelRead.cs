@@ -111,6 +111,8 @@ public static class ExcelRead
 
         // The full workbook is loaded into memory, and an index past the sheet count throws.
         DataSet result = excelReader.AsDataSet();
+        excelReader.Dispose();
+        stream.Close();
 
  
         columnNum = result.Tables[index].Columns.Count;

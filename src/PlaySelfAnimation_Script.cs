@@ -58,14 +58,14 @@ public class PlaySelfAnimation_Script : MonoBehaviour
                 gameObject.transform.GetChild(0).GetComponent<PlaySelfAnimation_Script>().PlayOpenAnimation();
                 return;
             }
-            // lerp is 0 only when no animation is running, so a new coroutine starts; otherwise
-            // the running one is reversed in place.
+            // lerp is 0 only when no animation is running, so a new coroutine starts; a running
+            // close is reversed in place, and a running open goes on.
             if (lerp ==0)
             {
                 stateType = StateType.Open;
                 StartCoroutine("ScaleAnimation");
             }
-            else
+            else if (stateType == StateType.Close)
             {
                 // Reversing mid-close resumes opening from the same scale, e.g. closed to 0.3
                 // gives scale 0.7, and lerp 0.7 continues from 0.7.

@@ -91,8 +91,8 @@ public class Props_Script : MonoBehaviour
                 {
                     levelManager_Script.longjuanfengLeft.SetActive(false);
                     levelManager_Script.longjuanfengRight.SetActive(false);
+                    levelManager_Script.longjuanfengLeft.GetComponent<AudioSource>().enabled = false;
                 }
-                levelManager_Script.longjuanfengLeft.GetComponent<AudioSource>().enabled = false;
 
                 break;
             case PropsType.ZLP:

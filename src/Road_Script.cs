@@ -49,7 +49,7 @@ public class Road_Script : MonoBehaviour
         RoadSize = selfRect.sizeDelta;
         if (road_Type == Road_Type.EmergencyRoad)
         {
-            // Aspect ratio of 33 wide to 32 tall is kept, with the width following the lane.
+            // The width follows the lane and the height is 33/32 of it.
             longjuanfeng.GetComponent<RectTransform>().sizeDelta = new Vector2(gameObject.GetComponent<RectTransform>().sizeDelta.x, gameObject.GetComponent<RectTransform>().sizeDelta.x * (33f / 32f));
             switch (roadDirection)
             {
