@@ -175,7 +175,7 @@ public class Main_Script : MonoBehaviour
             Debug.Log("开始获取服务器时间... 获取地址是: " + uri_baidu);
             DateTime dateTime = DateTime.Now;
 
-            UnityWebRequest WebRequest = new UnityWebRequest(uri_baidu);
+            using UnityWebRequest WebRequest = new UnityWebRequest(uri_baidu);
             yield return WebRequest.SendWebRequest();
 
             if (WebRequest.isDone && string.IsNullOrEmpty(WebRequest.error))
@@ -230,7 +230,7 @@ public class Main_Script : MonoBehaviour
         {
             string uri_baidu = "http://tool.bitefu.net/jiari/?d=20211211";
             Debug.Log("开始获取服务器时间... 获取地址是: " + uri_baidu);
-            UnityWebRequest WebRequest = new UnityWebRequest(uri_baidu);
+            using UnityWebRequest WebRequest = new UnityWebRequest(uri_baidu);
             yield return WebRequest.SendWebRequest();
             if (WebRequest.isDone && string.IsNullOrEmpty(WebRequest.error))
             {
@@ -253,7 +253,7 @@ public class Main_Script : MonoBehaviour
             Debug.Log("开始获取服务器时间... 获取地址是: " + uri_baidu);
             DateTime dateTime = DateTime.Now;
 
-            UnityWebRequest WebRequest = new UnityWebRequest(uri_baidu);
+            using UnityWebRequest WebRequest = new UnityWebRequest(uri_baidu);
             yield return WebRequest.SendWebRequest();
 
             if (WebRequest.isDone && string.IsNullOrEmpty(WebRequest.error))

@@ -228,7 +228,7 @@ namespace UnityEngine.Networking
     /// <summary>
     /// No network here: every request ends at once with an error.
     /// </summary>
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         public string url;
         public bool isDone;
@@ -250,6 +250,10 @@ namespace UnityEngine.Networking
         public Dictionary<string, string> GetResponseHeaders()
         {
             return null;
+        }
+
+        public void Dispose()
+        {
         }
     }
 }
