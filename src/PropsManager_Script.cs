@@ -39,10 +39,10 @@ public class PropsManager_Script : MonoBehaviour
     //检测时间
     IEnumerator CreateSelfEffect()
     {
-        while ((int)levelManager.gameType == 0)
+        while (levelManager.gameType == GameType.GameStart)
         {
             // This value is in seconds because of the extra division by 1000d; the loop runs only
-            // while gameType is 0.
+            // while gameType is GameStart.
             newTime = (DateTime.Now.ToUniversalTime().Ticks - 621355968000000000L) / 10000 / 1000d;
             yield return new WaitForSeconds(0.001f);
             double currentTime = newTime - oldTime;
@@ -52,8 +52,8 @@ public class PropsManager_Script : MonoBehaviour
     //生成气泡点击分类
     public void QiPaoClick(PropsType propsType)
     {
-        // Taps count only while gameType is 0; in any other state the tap does nothing.
-        if((int)levelManager.gameType == 0)
+        // Taps count only while gameType is GameStart; in any other state the tap does nothing.
+        if(levelManager.gameType == GameType.GameStart)
         {
             Transform selfParent = null;
             List<int> selfList = new List<int>();

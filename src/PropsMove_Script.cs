@@ -53,8 +53,8 @@ public class PropsMove_Script : Props_Script, IPointerDownHandler
     // Update is called once per frame
     void Update()
     {
-        // Leaving gameType 0 removes the bubble once; destroySelf stops repeated calls.
-        if ((int)levelManager_Script.gameType != 0 && !destroySelf)
+        // Leaving GameStart removes the bubble once; destroySelf stops repeated calls.
+        if (levelManager_Script.gameType != GameType.GameStart && !destroySelf)
         {
             destroySelf = true;
             DestroySelf();

@@ -62,7 +62,7 @@ public class PropsUI_Script : Props_Script
     // Update is called once per frame
     void Update()
     {
-        if ((int)levelManager_Script.gameType != 0 && !destroySelf)
+        if (levelManager_Script.gameType != GameType.GameStart && !destroySelf)
         {
             destroySelf = true;
             DestroySelf();

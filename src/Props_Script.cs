@@ -63,9 +63,9 @@ public class Props_Script : MonoBehaviour
     IEnumerator SustainTime()
     {
         bool start = true;
-        // The loop also stops when the level leaves gameType 0, and then the object destroys
+        // The loop also stops when the level leaves GameStart, and then the object destroys
         // itself.
-        while (start && (int)LevelManager_Script.Instance.gameType == 0)
+        while (start && LevelManager_Script.Instance.gameType == GameType.GameStart)
         {
             oldTime += Time.deltaTime;
             yield return null;
