@@ -57,9 +57,9 @@ public class YouXiangDongHua_Script : MonoBehaviour
             oldTime += Time.deltaTime;
 
             moveDir = destination - this.transform.position;
-            // 57.29578 converts radians to degrees. Atan2(x, y) measures from +Y, and the 90 added
+            // Rad2Deg converts radians to degrees. Atan2(x, y) measures from +Y, and the 90 added
             // below points local +X, the axis Translate uses, at the destination.
-            targetAngle = 360 - Mathf.Atan2(moveDir.x, moveDir.y) * 57.29578f;
+            targetAngle = 360 - Mathf.Atan2(moveDir.x, moveDir.y) * Mathf.Rad2Deg;
             transform.eulerAngles = new Vector3(0, 0, 90 + targetAngle);
             transform.rotation = transform.rotation * Quaternion.Euler(0, 0, circleAngle);
             // Speed grows linearly with time in flight: 2 × (t × Accelerationcoefficient + 1).
