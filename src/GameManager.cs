@@ -222,7 +222,7 @@ public class GameManager : MonoBehaviour
             data.ViolationSprobaBilityLeft = SelfLevelExecldata.goods[i].ViolationSprobaBilityLeft;
             data.officialProbabilityLeft = SelfLevelExecldata.goods[i].OfficialProbabilityLeft;
             data.carIndex = (int)SelfLevelExecldata.goods[i].CarIndex;
-            data.downTime = (float)SelfLevelExecldata.goods[i].DownTime;
+            data.downTime = SelfLevelExecldata.goods[i].DownTime;
             data.bgId = new List<int>();
             data.bgId.Add((int)SelfLevelExecldata.goods[i].Element0);
             data.bgId.Add((int)SelfLevelExecldata.goods[i].Element1);
@@ -265,7 +265,7 @@ public class GameManager : MonoBehaviour
                 bossData.boosIsClose = true;
             }
 
-            bossData.createCarTime = (float)SelfLevelExecldata.goods[i].CreateCarTime;
+            bossData.createCarTime = SelfLevelExecldata.goods[i].CreateCarTime;
             bossData.createCarInterval = SelfLevelExecldata.goods[i].CreateCarInterval;
             bossData.createCarChance = SelfLevelExecldata.goods[i].CreateCarChance;
 
@@ -275,15 +275,15 @@ public class GameManager : MonoBehaviour
             // A boss ID of 0 or below, or one above bossCarParfab.Count, is skipped and adds
             // nothing. With 3 prefabs, IDs 1 to 3 map to indices 0 to 2. A level can therefore end
             // up with fewer than three boss prefabs, or none.
-            if (SelfLevelExecldata.goods[i].boss1ID>0&&bossCarParfab.Count+1 > (long)SelfLevelExecldata.goods[i].boss1ID)
+            if (SelfLevelExecldata.goods[i].boss1ID>0&&bossCarParfab.Count+1 > SelfLevelExecldata.goods[i].boss1ID)
             {
                 bossData.bossCarParfab.Add(bossCarParfab[(int)SelfLevelExecldata.goods[i].boss1ID - 1]);
             }
-            if (SelfLevelExecldata.goods[i].boss2ID>0 && bossCarParfab.Count + 1 > (long)SelfLevelExecldata.goods[i].boss2ID)
+            if (SelfLevelExecldata.goods[i].boss2ID>0 && bossCarParfab.Count + 1 > SelfLevelExecldata.goods[i].boss2ID)
             {
                 bossData.bossCarParfab.Add(bossCarParfab[(int)SelfLevelExecldata.goods[i].boss2ID - 1]);
             }
-            if (SelfLevelExecldata.goods[i].boss3ID>0 && bossCarParfab.Count + 1 > (long)SelfLevelExecldata.goods[i].boss3ID)
+            if (SelfLevelExecldata.goods[i].boss3ID>0 && bossCarParfab.Count + 1 > SelfLevelExecldata.goods[i].boss3ID)
             {
                 bossData.bossCarParfab.Add(bossCarParfab[(int)SelfLevelExecldata.goods[i].boss3ID - 1]);
             }
