@@ -100,15 +100,14 @@ namespace FenvaDex.Union
         }
 
         /// <summary>
-        /// Java proxy for the ad-volume reward interface; the interface name must match
-        /// Interface_Ad_Volume_Reward_Callback.
+        /// Java proxy for the ad-volume reward interface.
         /// </summary>
         private sealed class AndroidAdVolumeRewardCallback : AndroidJavaProxy
         {
             private System.Action _OnRewardCallback;
 
             public AndroidAdVolumeRewardCallback(System.Action onRewardCallback) : base(
-                "com.ss.union.game.sdk.core.vapp.callback.LGAdVolumeRewardCallBack")
+                LGAndroidDevKitObjectFactory.Interface_Ad_Volume_Reward_Callback)
             {
                 _OnRewardCallback = onRewardCallback;
             }

@@ -75,7 +75,7 @@ namespace FenvaDex.Union
                 if (GlobalAntiAddictionCallback != null)
                 {
                     // The error number is read but not used in the result.
-                    var _ = authGlobalResult.Call<int>("getErrNo");
+                    authGlobalResult.Call<int>("getErrNo");
                     var autoPopup = authGlobalResult.Get<bool>("autoPopup");
                     var canPlayTime = authGlobalResult.Get<int>("canPlayTime");
                     var antiAddictionResult = new LGAntiAddictionResult
