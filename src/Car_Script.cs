@@ -206,20 +206,20 @@ public class Car_Script : MonoBehaviour
         switch (carType)
         {
             case CarType.ViolationsCar:
-                GameObject gameObject = null;
+                GameObject longjuanfeng = null;
                 switch (carDirection)
                 {
                     case CarDirection.Left:
-                        gameObject = levelManager_Script.longjuanfengRight;
+                        longjuanfeng = levelManager_Script.longjuanfengRight;
                         break;
                     case CarDirection.Right:
-                        gameObject = levelManager_Script.longjuanfengLeft;
+                        longjuanfeng = levelManager_Script.longjuanfengLeft;
                         break;
                 }
                 // A car heading up meets the right-hand tornado, and one heading down meets the
                 // left. The trigger fires within 30 units, and ljfAttack limits it to once per
                 // car.
-                if (Vector2.Distance(selfRect.anchoredPosition, gameObject.GetComponent<RectTransform>().anchoredPosition) <= 30 && !ljfAttack && levelManager_Script.LJFBuffOpenOrClose)
+                if (Vector2.Distance(selfRect.anchoredPosition, longjuanfeng.GetComponent<RectTransform>().anchoredPosition) <= 30 && !ljfAttack && levelManager_Script.LJFBuffOpenOrClose)
                 {
                     ljfAttack = true;
                     index = CliclIndex;
@@ -239,15 +239,15 @@ public class Car_Script : MonoBehaviour
 
                 if (levelManager_Script.buffScript.ZLP_Script != null)
                 {
-                    float a = 0;
+                    float farEdgeY = 0;
 
                     switch (carDirection)
                     {
                         case CarDirection.Left:
-                            a = Screen.height / 2 + selfRect.sizeDelta.y / 2;
+                            farEdgeY = Screen.height / 2 + selfRect.sizeDelta.y / 2;
                             // Fires when the car's front plus one barrier height reaches the far
                             // edge. The car is removed only if a barrier charge could be spent.
-                            if (selfRect.anchoredPosition.y + selfRect.sizeDelta.y / 2 + levelManager_Script.luzhang[0].GetComponent<RectTransform>().sizeDelta.y >= a - selfRect.sizeDelta.y / 2)
+                            if (selfRect.anchoredPosition.y + selfRect.sizeDelta.y / 2 + levelManager_Script.luzhang[0].GetComponent<RectTransform>().sizeDelta.y >= farEdgeY - selfRect.sizeDelta.y / 2)
                             {
                                 if (levelManager_Script.buffScript.ZLP_Script.SubBuffIndex(1))
                                 {
@@ -257,8 +257,8 @@ public class Car_Script : MonoBehaviour
                             }
                             break;
                         case CarDirection.Right:
-                            a = 0 - Screen.height / 2 - selfRect.sizeDelta.y / 2;
-                            if (selfRect.anchoredPosition.y - selfRect.sizeDelta.y / 2 - levelManager_Script.luzhang[0].GetComponent<RectTransform>().sizeDelta.y <= a + selfRect.sizeDelta.y / 2)
+                            farEdgeY = 0 - Screen.height / 2 - selfRect.sizeDelta.y / 2;
+                            if (selfRect.anchoredPosition.y - selfRect.sizeDelta.y / 2 - levelManager_Script.luzhang[0].GetComponent<RectTransform>().sizeDelta.y <= farEdgeY + selfRect.sizeDelta.y / 2)
                             {
                                 if (levelManager_Script.buffScript.ZLP_Script.SubBuffIndex(1))
                                 {
@@ -455,19 +455,19 @@ public class Car_Script : MonoBehaviour
     /// </summary>
     private void InstanceAudio(AudioClip audioClip, bool closeOrOpen = false)
     {
-        GameObject gameObject = null;
+        GameObject audio = null;
         if (closeOrOpen)
         {
-            gameObject = Instantiate(GameManager.manager.audioList.AudioPrefab, this.transform);
-            Audio = gameObject;
+            audio = Instantiate(GameManager.manager.audioList.AudioPrefab, this.transform);
+            Audio = audio;
         }
         else
         {
-            gameObject = Instantiate(GameManager.manager.audioList.AudioPrefab, levelManager_Script.AudioParent);
+            audio = Instantiate(GameManager.manager.audioList.AudioPrefab, levelManager_Script.AudioParent);
         }
-        gameObject.transform.position = this.gameObject.transform.position;
+        audio.transform.position = this.gameObject.transform.position;
 
-        AudioSource audio_Source = gameObject.GetComponent<AudioSource>();
+        AudioSource audio_Source = audio.GetComponent<AudioSource>();
         audio_Source.enabled = true;
         if (closeOrOpen)
         {
@@ -478,7 +478,7 @@ public class Car_Script : MonoBehaviour
         {
             audio_Source.clip = audioClip;
             audio_Source.loop = false;
-            gameObject.AddComponent<AudioPlay_Script>();
+            audio.AddComponent<AudioPlay_Script>();
         }
         audio_Source.Play();
     }
@@ -674,11 +674,11 @@ public class Car_Script : MonoBehaviour
                                 subBlood = true;
                                 if (Random.Range(0, 1f) < GameManager.manager.propsSetting.probability)
                                 {
-                                    GameObject gameObject = Instantiate(levelManager_Script.DwonCar, transform);
+                                    GameObject chuiZi = Instantiate(levelManager_Script.DwonCar, transform);
                                     // Flipped vertically so the effect faces a car driving
                                     // downward.
-                                    gameObject.transform.localScale = new Vector3(1, -1);
-                                    gameObject.GetComponent<ChuiZi_Script>().action = ChuiZi;
+                                    chuiZi.transform.localScale = new Vector3(1, -1);
+                                    chuiZi.GetComponent<ChuiZi_Script>().action = ChuiZi;
                                     InstanceAudio(GameManager.manager.audioList.ZYZCChuFa);
                                 }
                                     
