@@ -22,18 +22,18 @@ public class LevelPlan_Script : MonoBehaviour
             yield return new WaitForSeconds(0.01f);
             // This is the progress percentage. For example, 7 of 20 cars gives 35. If carIndex is
             // 0, the result is infinity or NaN.
-            float aa = ((float)levelManager_Script.currentCarIndex * 100) / levelManager_Script.carIndex;
-            text.text = Mathf.Floor(aa).ToString() + "%";
+            float progress = ((float)levelManager_Script.currentCarIndex * 100) / levelManager_Script.carIndex;
+            text.text = Mathf.Floor(progress).ToString() + "%";
 
-            JinDuImage[1].fillAmount = Mathf.Floor(aa) / 100.0f;
+            JinDuImage[1].fillAmount = Mathf.Floor(progress) / 100.0f;
 
             // Progress picks the background. Below 33 uses bgId[0], 33 up to 66 uses bgId[1], and
             // 66 and above uses bgId[2].
-            if (aa >= 33 && aa < 66)
+            if (progress >= 33 && progress < 66)
             {
                 SetBGSpite(1);
             }
-            else if (aa >= 66)
+            else if (progress >= 66)
             {
                 SetBGSpite(2);
             }
@@ -44,7 +44,7 @@ public class LevelPlan_Script : MonoBehaviour
 
             // Once progress reaches 100, gameType leaves GameStart, so the loop exits after this
             // pass and the win or boss switch runs only once.
-            if (aa >= 100)
+            if (progress >= 100)
             {
 
                 if (!levelManager_Script.isOpenBoss)
