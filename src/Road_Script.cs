@@ -56,10 +56,10 @@ public class Road_Script : MonoBehaviour
                 case CarDirection.Left:
                     // Left-direction lanes put the barrier at the top edge of the screen,
                     // right-direction lanes at the bottom.
-                    luzhang.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, (Screen.height / 2) - (luzhang.GetComponent<RectTransform>().sizeDelta.y / 2)); ;
+                    luzhang.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, (Screen.height / 2) - (luzhang.GetComponent<RectTransform>().sizeDelta.y / 2));
                     break;
                 case CarDirection.Right:
-                    luzhang.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 0 - (Screen.height / 2) + (luzhang.GetComponent<RectTransform>().sizeDelta.y / 2)); ;
+                    luzhang.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 0 - (Screen.height / 2) + (luzhang.GetComponent<RectTransform>().sizeDelta.y / 2));
                     break;
             }
         }
@@ -355,8 +355,7 @@ public class Road_Script : MonoBehaviour
         car_Script.carDirection = roadDirection;
         car_Script.carType = CarType.NormalCar;
         // Travel time goes from 10 down to 3 as progress goes 0 to 100.
-        float Time = 10f - (ReturnProgress() * 0.07f);
-        car_Script.StartTime = Time;
+        car_Script.StartTime = 10f - (ReturnProgress() * 0.07f);
         car_Script.normalStartPointY = YPoint;
         car_Script.coefficient = coefficient;
         car_Script.normalEndPointY = YEndPoint;
@@ -375,7 +374,6 @@ public class Road_Script : MonoBehaviour
 
     Car_Script ReturnBossCar()
     {
-        Car_Script car_Script = null;
         // Roll is in 0 to 0.1, so a createCarChance of 0.1 or more always spawns a car.
         float RandomNum = UnityEngine.Random.Range(0f, 0.1f);
         List<GameObject> objects = LevelManager_Script.Instance.bossLevelSetting.bossCarParfab;
@@ -389,11 +387,11 @@ public class Road_Script : MonoBehaviour
             }
             else
             {
-                return car_Script;
+                return null;
             }
 
         }
-        return car_Script;
+        return null;
     }
 
     //返回进度条计算数据
