@@ -141,8 +141,7 @@ public class Blogtest_Script : MonoBehaviour
     public void OnApplicationQuit()
     {
         jsonList.Clear();
-        LoadSaveData myLoadSaveData = new LoadSaveData();
-        myLoadSaveData = GameManager.manager.loadSaveData;
+        LoadSaveData myLoadSaveData = GameManager.manager.loadSaveData;
         Debug.LogError(myLoadSaveData.CurrentMaxID);
         jsonList.Add(new testJson(myLoadSaveData.Joint, myLoadSaveData.LJFLevel, myLoadSaveData.BHZLevel, myLoadSaveData.ZLPLevel, myLoadSaveData.ZYZCLevel, myLoadSaveData.SettingMainAduio, myLoadSaveData.SettingGameAudio, myLoadSaveData.LevelID, myLoadSaveData.CurrentMaxID, GameManager.manager.XY));
         StreamWriter sw;
@@ -162,8 +161,7 @@ public class Blogtest_Script : MonoBehaviour
     public void SaveData()
     {
         jsonList.Clear();
-        LoadSaveData myLoadSaveData = new LoadSaveData();
-        myLoadSaveData = GameManager.manager.loadSaveData;
+        LoadSaveData myLoadSaveData = GameManager.manager.loadSaveData;
         Debug.LogError(myLoadSaveData.CurrentMaxID);
         jsonList.Add(new testJson(myLoadSaveData.Joint, myLoadSaveData.LJFLevel, myLoadSaveData.BHZLevel, myLoadSaveData.ZLPLevel, myLoadSaveData.ZYZCLevel, myLoadSaveData.SettingMainAduio, myLoadSaveData.SettingGameAudio, myLoadSaveData.LevelID, myLoadSaveData.CurrentMaxID, GameManager.manager.XY));
         StreamWriter sw;
