@@ -35,37 +35,37 @@ public class CaptureMode_Script : MonoBehaviour
         // scenery 225.
         lerp = bgSize.sizeDelta.x / 89d;
         float xLength = ReturnQZ((float)lerp * 9f);
-        retunrnObjectRect(uIObjectParent.LeftNormalLanes).sizeDelta = new Vector2(xLength, Screen.height);
+        ReturnObjectRect(uIObjectParent.LeftNormalLanes).sizeDelta = new Vector2(xLength, Screen.height);
         // Right edge sits at the centre line.
-        retunrnObjectRect(uIObjectParent.LeftNormalLanes).anchoredPosition = new Vector2(- (retunrnObjectRect(uIObjectParent.LeftNormalLanes).sizeDelta.x / 2), 0);
+        ReturnObjectRect(uIObjectParent.LeftNormalLanes).anchoredPosition = new Vector2(- (ReturnObjectRect(uIObjectParent.LeftNormalLanes).sizeDelta.x / 2), 0);
 
         xLength = ReturnQZ((float)lerp * 13f);
         uIObjectParent.LeftEmergencyLane.GetComponent<RectTransform>().sizeDelta = new Vector2(xLength, Screen.height);
 
         // Normal lanes' anchoredPosition.x × 2 is minus their full width, so this strip starts at
         // their outer edge.
-        uIObjectParent.LeftEmergencyLane.GetComponent<RectTransform>().anchoredPosition = new Vector2(-(retunrnObjectRect(uIObjectParent.LeftEmergencyLane).sizeDelta.x / 2) + (retunrnObjectRect(uIObjectParent.LeftNormalLanes).anchoredPosition.x * 2), 0);
+        uIObjectParent.LeftEmergencyLane.GetComponent<RectTransform>().anchoredPosition = new Vector2(-(ReturnObjectRect(uIObjectParent.LeftEmergencyLane).sizeDelta.x / 2) + (ReturnObjectRect(uIObjectParent.LeftNormalLanes).anchoredPosition.x * 2), 0);
 
         xLength = ReturnQZ((float)lerp * 22.5f);
-        retunrnObjectRect(uIObjectParent.LeftScenery).sizeDelta = new Vector2(xLength, Screen.height);
+        ReturnObjectRect(uIObjectParent.LeftScenery).sizeDelta = new Vector2(xLength, Screen.height);
         // Placed just outside the emergency lane's outer edge.
-        uIObjectParent.LeftScenery.GetComponent<RectTransform>().anchoredPosition = new Vector2(-(retunrnObjectRect(uIObjectParent.LeftScenery).sizeDelta.x / 2 )+  retunrnObjectRect(uIObjectParent.LeftEmergencyLane).sizeDelta.x / -2f + retunrnObjectRect(uIObjectParent.LeftEmergencyLane).anchoredPosition.x, 0);
+        uIObjectParent.LeftScenery.GetComponent<RectTransform>().anchoredPosition = new Vector2(-(ReturnObjectRect(uIObjectParent.LeftScenery).sizeDelta.x / 2 )+  ReturnObjectRect(uIObjectParent.LeftEmergencyLane).sizeDelta.x / -2f + ReturnObjectRect(uIObjectParent.LeftEmergencyLane).anchoredPosition.x, 0);
 
         xLength = ReturnQZ((float)lerp * 9f);
-        retunrnObjectRect(uIObjectParent.RightNormalLanes).sizeDelta = new Vector2(xLength, Screen.height);
-        uIObjectParent.RightNormalLanes.GetComponent<RectTransform>().anchoredPosition = new Vector2((retunrnObjectRect(uIObjectParent.RightNormalLanes).sizeDelta.x / 2) , 0);
+        ReturnObjectRect(uIObjectParent.RightNormalLanes).sizeDelta = new Vector2(xLength, Screen.height);
+        uIObjectParent.RightNormalLanes.GetComponent<RectTransform>().anchoredPosition = new Vector2((ReturnObjectRect(uIObjectParent.RightNormalLanes).sizeDelta.x / 2) , 0);
 
         xLength = ReturnQZ((float)lerp * 13f);
-        retunrnObjectRect(uIObjectParent.RightEmergencyLane).sizeDelta = new Vector2(xLength, Screen.height);
-        uIObjectParent.RightEmergencyLane.GetComponent<RectTransform>().anchoredPosition = new Vector2((retunrnObjectRect(uIObjectParent.RightEmergencyLane).sizeDelta.x / 2) + retunrnObjectRect(uIObjectParent.RightNormalLanes).anchoredPosition.x * 2, 0);
+        ReturnObjectRect(uIObjectParent.RightEmergencyLane).sizeDelta = new Vector2(xLength, Screen.height);
+        uIObjectParent.RightEmergencyLane.GetComponent<RectTransform>().anchoredPosition = new Vector2((ReturnObjectRect(uIObjectParent.RightEmergencyLane).sizeDelta.x / 2) + ReturnObjectRect(uIObjectParent.RightNormalLanes).anchoredPosition.x * 2, 0);
 
         xLength = ReturnQZ((float)lerp * 22.5f);
-        retunrnObjectRect(uIObjectParent.RightScenery).sizeDelta = new Vector2(xLength, Screen.height);
-        uIObjectParent.RightScenery.GetComponent<RectTransform>().anchoredPosition = new Vector2((retunrnObjectRect(uIObjectParent.RightScenery).sizeDelta.x / 2 )+ retunrnObjectRect(uIObjectParent.RightEmergencyLane).sizeDelta.x/2 +  retunrnObjectRect(uIObjectParent.RightEmergencyLane).anchoredPosition.x, 0);
+        ReturnObjectRect(uIObjectParent.RightScenery).sizeDelta = new Vector2(xLength, Screen.height);
+        uIObjectParent.RightScenery.GetComponent<RectTransform>().anchoredPosition = new Vector2((ReturnObjectRect(uIObjectParent.RightScenery).sizeDelta.x / 2 )+ ReturnObjectRect(uIObjectParent.RightEmergencyLane).sizeDelta.x/2 +  ReturnObjectRect(uIObjectParent.RightEmergencyLane).anchoredPosition.x, 0);
 
     }
 
-    RectTransform retunrnObjectRect(GameObject game)
+    RectTransform ReturnObjectRect(GameObject game)
     {
         return game.GetComponent<RectTransform>();
     }

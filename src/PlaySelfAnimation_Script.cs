@@ -12,7 +12,7 @@ public class PlaySelfAnimation_Script : MonoBehaviour
     public StateType stateType;
     private float lerp;
     private float closeLerp;
-    private float oepnLerp;
+    private float openLerp;
     public ScrollRect scrollRect;
     private bool first;
     private Vector2 OlaPostion;
@@ -94,7 +94,7 @@ public class PlaySelfAnimation_Script : MonoBehaviour
             }
             else
             {
-                lerp = 1 - oepnLerp;
+                lerp = 1 - openLerp;
                 stateType = StateType.Close;
             }
         }
@@ -141,7 +141,7 @@ public class PlaySelfAnimation_Script : MonoBehaviour
                     case StateType.Open:
                         startFloat = 0;
                         endFloat = 1;
-                        oepnLerp = lerp;
+                        openLerp = lerp;
                         break;
                 }
                 gameObject.transform.gameObject.GetComponent<RectTransform>().localScale = new Vector3(Mathf.Lerp(startFloat, endFloat, lerp), Mathf.Lerp(startFloat, endFloat, lerp));

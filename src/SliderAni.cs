@@ -16,7 +16,7 @@ public class SliderAni : MonoBehaviour
 
     private float zhanbi2;
 
-    private float zhibi3;
+    private float zhanbi3;
 
     private float max;
 
@@ -60,7 +60,7 @@ public class SliderAni : MonoBehaviour
         max = random1 + random2 + random3;
         zhanbi1 = random1 / max;
         zhanbi2 = (random1 + random2) / max;
-        zhibi3 = 1;
+        zhanbi3 = 1;
         float lerp = 0;
         while (start)
         {
@@ -126,7 +126,7 @@ public class SliderAni : MonoBehaviour
             yield return null;
             if (!first && lerp < random3)
             {
-                slider.value = Mathf.Lerp(zhanbi2, zhibi3, lerp / random3);
+                slider.value = Mathf.Lerp(zhanbi2, zhanbi3, lerp / random3);
             }
             else
             {
