@@ -110,25 +110,23 @@ public class SkillBuff_Script : MonoBehaviour
             case SkillType.LJF:
                 // Level 50 is used for the full-level preview, matching the cap of 50 in
                 // LevelUPFunction rather than SkillMax.
-                MaxdataList = ReturnLJFData(50);
-                getDataList = ReturnLJFData(manager.loadSaveData.LJFLevel);
-                getClick_Point.SetMessage(ReturnText("当前效果", getDataList[0].ToString(), getDataList[1].ToString(), ((int)getDataList[2]).ToString()), ReturnText("满级效果", MaxdataList[0].ToString(), MaxdataList[1].ToString(), ((int)MaxdataList[2]).ToString()));
+                MaxdataList = ReturnSkillData(50);
+                getDataList = ReturnSkillData(manager.loadSaveData.LJFLevel);
+                getClick_Point.SetMessage(ReturnLJFText("当前效果", getDataList[0].ToString(), getDataList[1].ToString(), ((int)getDataList[2]).ToString()), ReturnLJFText("满级效果", MaxdataList[0].ToString(), MaxdataList[1].ToString(), ((int)MaxdataList[2]).ToString()));
                 break;
             case SkillType.BHZ:
-                // Despite its name, ReturnLJFData switches on skillType, so each skill gets its
-                // own values.
-                MaxdataList = ReturnLJFData(50);
-                getDataList = ReturnLJFData(manager.loadSaveData.BHZLevel);
+                MaxdataList = ReturnSkillData(50);
+                getDataList = ReturnSkillData(manager.loadSaveData.BHZLevel);
                 getClick_Point.SetMessage(ReturnBHZText("当前效果", getDataList[0].ToString(), getDataList[1].ToString(), ((int)getDataList[2]).ToString()), ReturnBHZText("满级效果", MaxdataList[0].ToString(), MaxdataList[1].ToString(), ((int)MaxdataList[2]).ToString()));
                 break;
             case SkillType.ZLP:
-                MaxdataList = ReturnLJFData(50);
-                getDataList = ReturnLJFData(manager.loadSaveData.ZLPLevel);
+                MaxdataList = ReturnSkillData(50);
+                getDataList = ReturnSkillData(manager.loadSaveData.ZLPLevel);
                 getClick_Point.SetMessage(ReturnZLPText("当前效果", getDataList[0].ToString(), getDataList[1].ToString(), ((int)getDataList[2]).ToString()), ReturnZLPText("满级效果", MaxdataList[0].ToString(), MaxdataList[1].ToString(), ((int)MaxdataList[2]).ToString()));
                 break;
             case SkillType.ZYZC:
-                MaxdataList = ReturnLJFData(50);
-                getDataList = ReturnLJFData(manager.loadSaveData.ZYZCLevel);
+                MaxdataList = ReturnSkillData(50);
+                getDataList = ReturnSkillData(manager.loadSaveData.ZYZCLevel);
                 getClick_Point.SetMessage(ReturnZYZCText("当前效果", getDataList[0].ToString(), getDataList[1].ToString(), ((int)getDataList[2]).ToString()), ReturnZYZCText("满级效果", MaxdataList[0].ToString(), MaxdataList[1].ToString(), ((int)MaxdataList[2]).ToString()));
                 break;
         }
@@ -139,7 +137,7 @@ public class SkillBuff_Script : MonoBehaviour
     /// </summary>
     /// <param name="index"></param>
     /// <returns></returns>
-    private List<float> ReturnLJFData(int index)
+    private List<float> ReturnSkillData(int index)
     {
         List<float> list = new List<float>();
         switch (skillType)
@@ -174,7 +172,7 @@ public class SkillBuff_Script : MonoBehaviour
         return list;
     }
 
-    private string ReturnText(string header, string GaiLv, string ShiJian, string damage)
+    private string ReturnLJFText(string header, string GaiLv, string ShiJian, string damage)
     {
         return header + "：\n每过3秒，有" + GaiLv + "%的几率出现龙卷风气泡，拾取后，产生持续" + ShiJian + "秒的龙卷风，使经过的违规车辆受到相当于" + damage + "次点击的伤害。";
     }
