@@ -201,18 +201,18 @@ public class Main_Script : MonoBehaviour
                 // Each date part is padded to two digits. For example, "3/7/2021" gives "03" +
                 // "07" + "2021" = "03072021". The part order depends on the current culture's
                 // ToString format.
-                string[] one = dateTime.ToString().Split(' ')[0].Split('/');
-                for (int i = 0; i < one.Length; i++)
+                string[] dateParts = dateTime.ToString().Split(' ')[0].Split('/');
+                for (int i = 0; i < dateParts.Length; i++)
                 {
-                    if (one[i].Length > 1)
+                    if (dateParts[i].Length > 1)
                     {
-                        jilu += one[i];
+                        jilu += dateParts[i];
                     }
                     else
                     {
-                        jilu += "0" + one[i];
+                        jilu += "0" + dateParts[i];
                     }
-                    Debug.Log(one[i]);
+                    Debug.Log(dateParts[i]);
                 }
                 Debug.LogError(jilu);
                 Detection = false;
@@ -228,9 +228,9 @@ public class Main_Script : MonoBehaviour
         bool Detection1 = true;
         while (Detection1)
         {
-            string uri_baidu = "http://tool.bitefu.net/jiari/?d=20211211";
-            Debug.Log("开始获取服务器时间... 获取地址是: " + uri_baidu);
-            using UnityWebRequest WebRequest = new UnityWebRequest(uri_baidu);
+            string uri_jiari = "http://tool.bitefu.net/jiari/?d=20211211";
+            Debug.Log("开始获取服务器时间... 获取地址是: " + uri_jiari);
+            using UnityWebRequest WebRequest = new UnityWebRequest(uri_jiari);
             yield return WebRequest.SendWebRequest();
             if (WebRequest.isDone && string.IsNullOrEmpty(WebRequest.error))
             {
