@@ -18,7 +18,7 @@ namespace Tests
             return Path.Combine(dir, "data", "levels.xlsx");
         }
 
-        // Job 1, level sheet: ExcelRead.ReadGoodsExcel(path, sheet) reads data/levels.xlsx: header row
+        // ExcelRead.ReadGoodsExcel(path, sheet) reads data/levels.xlsx: header row
         // skipped, blank rows dropped, 31 columns into Goods; a bad cell reads as 0.
         [Fact]
         public void LevelSheetReadsIntoGoods()

@@ -75,7 +75,7 @@ namespace Tests
             Assert.Equal(winOrDefate, GameManager.manager.WinOrDefate);
         }
 
-        // Job 10: the level takes its row, lays out the strips, spawns and drives cars, shows
+        // The level takes its row, lays out the strips, spawns and drives cars, shows
         // progress and its background, and is won at 100%.
         [Fact]
         public void LevelPlaysFromItsRowToAWin()
@@ -125,7 +125,7 @@ namespace Tests
             Play.NoErrors();
         }
 
-        // Job 11: a tap takes one hit with the next damage sprite, particles and a mail icon that
+        // A tap takes one hit with the next damage sprite, particles and a mail icon that
         // flies to the mail box and is removed there; the last removes the car; an official car
         // costs 10% of carIndex, floored, never below 0.
         [Fact]
@@ -184,7 +184,7 @@ namespace Tests
             Play.NoErrors();
         }
 
-        // Job 12: bubbles come at once and every propsUpdateTime; a tap plays the buff sound and
+        // Bubbles come at once and every propsUpdateTime; a tap plays the buff sound and
         // makes the countdown icon, or restarts the running one.
         [Fact]
         public void BubblesMakeBuffIconsThatRestartAndRunOut()
@@ -275,7 +275,7 @@ namespace Tests
             Play.NoErrors();
         }
 
-        // Job 13: at 100% OpenBossLevel stops the lanes, the transition plays, boss cars come, taps
+        // At 100% OpenBossLevel stops the lanes, the transition plays, boss cars come, taps
         // on them count, and the stage ends won by its timer.
         [Fact]
         public void BossStageOpensAtFullProgressAndIsWonByItsTimer()

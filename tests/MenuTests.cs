@@ -30,7 +30,7 @@ namespace Tests
             return Manager.TipTextObjects.transform.GetChild(0).GetComponent<Text>().text;
         }
 
-        // Job 6: the sliders change and save both volumes, SetAudio_Script applies them, panels grow
+        // The sliders change and save both volumes, SetAudio_Script applies them, panels grow
         // open and shrink shut, buttons play their clip and click sound.
         [Fact]
         public void SettingsSaveVolumesAndPanelsAnimate()
@@ -87,7 +87,7 @@ namespace Tests
             Play.NoErrors();
         }
 
-        // Job 7: one button per sheet row, dimmed past CurrentMaxID; a level up to it is chosen and
+        // One button per sheet row, dimmed past CurrentMaxID; a level up to it is chosen and
         // saved; closing clears the list.
         [Fact]
         public void LevelSelectChoosesAndSavesALevel()
@@ -128,7 +128,7 @@ namespace Tests
             Play.NoErrors();
         }
 
-        // Job 8: each card shows level, cost and bar; an upgrade spends the cost, raises the level,
+        // Each card shows level, cost and bar; an upgrade spends the cost, raises the level,
         // recomputes the buffs and saves; the effect button shows both texts.
         [Fact]
         public void SkillUpgradeSpendsCostAndSaves()
@@ -175,7 +175,7 @@ namespace Tests
             Play.NoErrors();
         }
 
-        // Job 9: on level 1 the start button runs the two-step tutorial, 2 s per tip, then loads
+        // On level 1 the start button runs the two-step tutorial, 2 s per tip, then loads
         // FirstLevel.
         [Fact]
         public void Level1StartRunsTutorialThenLoadsLevel()
