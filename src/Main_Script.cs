@@ -219,22 +219,22 @@ public class Main_Script : MonoBehaviour
             }
         }
         //记得打开协程
-        StartCoroutine(GetData1());
+        StartCoroutine(GetData1(jilu));
     }
 
     //获取假日数据
-    IEnumerator GetData1()
+    IEnumerator GetData1(string date)
     {
         bool Detection1 = true;
         while (Detection1)
         {
-            string uri_jiari = "http://tool.bitefu.net/jiari/?d=20211211";
+            string uri_jiari = "http://tool.bitefu.net/jiari/?d=" + date;
             Debug.Log("开始获取服务器时间... 获取地址是: " + uri_jiari);
-            using UnityWebRequest WebRequest = new UnityWebRequest(uri_jiari);
+            using UnityWebRequest WebRequest = UnityWebRequest.Get(uri_jiari);
             yield return WebRequest.SendWebRequest();
             if (WebRequest.isDone && string.IsNullOrEmpty(WebRequest.error))
             {
-                if (WebRequest.downloadHandler != null) Debug.Log(WebRequest.downloadHandler);
+                if (WebRequest.downloadHandler != null) Debug.Log(WebRequest.downloadHandler.text);
 
                 Detection1 = false;
             }

@@ -219,6 +219,7 @@ namespace UnityEngine.Networking
 {
     public class DownloadHandler
     {
+        public string text;
     }
 
     public class UnityWebRequestAsyncOperation : AsyncOperation
@@ -238,6 +239,14 @@ namespace UnityEngine.Networking
         public UnityWebRequest(string url)
         {
             this.url = url;
+        }
+
+        /// <summary>
+        /// A GET request with a download handler attached, as Unity's Get gives.
+        /// </summary>
+        public static UnityWebRequest Get(string uri)
+        {
+            return new UnityWebRequest(uri) { downloadHandler = new DownloadHandler() };
         }
 
         public UnityWebRequestAsyncOperation SendWebRequest()
