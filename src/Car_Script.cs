@@ -183,7 +183,7 @@ public class Car_Script : MonoBehaviour
     }
     float ReturnProportion()
     {
-        return (float)image.sprite.texture.height / (float)image.sprite.texture.width;
+        return (float)image.sprite.texture.height / image.sprite.texture.width;
     }
     void SetCarScale()
     {
@@ -944,6 +944,6 @@ public class Car_Script : MonoBehaviour
     /// </summary>
     float ReturnProgress()
     {
-        return ((float)LevelManager_Script.Instance.currentCarIndex / (float)LevelManager_Script.Instance.carIndex) * 100;
+        return ((float)LevelManager_Script.Instance.currentCarIndex / LevelManager_Script.Instance.carIndex) * 100;
     }
 }

@@ -398,7 +398,7 @@ public class Road_Script : MonoBehaviour
     float ReturnProgress()
     {
         // Cars spawned so far as a percentage; 15 of 60 gives 25.
-        return ((float)LevelManager_Script.Instance.currentCarIndex / (float)LevelManager_Script.Instance.carIndex) * 100f;
+        return ((float)LevelManager_Script.Instance.currentCarIndex / LevelManager_Script.Instance.carIndex) * 100f;
     }
 
     /// <summary>

@@ -14,13 +14,13 @@ public class SetLevelXZHight_Script : MonoBehaviour
     {
         // Below a height/width ratio of 1.45 the top inset is fixed at -270; above it grows with
         // the ratio, e.g. 2.0 gives -200.
-        if ((float)Screen.height/(float)Screen.width<1.45f)
+        if ((float)Screen.height/Screen.width<1.45f)
         {
             rect.offsetMax = new Vector2(0,-270);
         }
         else
         {
-            rect.offsetMax = new Vector2(0, -(float)Screen.height / (float)Screen.width* 100);
+            rect.offsetMax = new Vector2(0, -(float)Screen.height / Screen.width* 100);
         }
     }
 }

@@ -77,24 +77,24 @@ public class SkillBuff_Script : MonoBehaviour
         switch (skillType)
         {
             case SkillType.LJF:
-                LevelSlider.value = (float)manager.loadSaveData.LJFLevel / (float)manager.SkillMax;
+                LevelSlider.value = (float)manager.loadSaveData.LJFLevel / manager.SkillMax;
                 LevelText.text = manager.loadSaveData.LJFLevel+ "  /  " + manager.SkillMax;
                 // Cost rises by 2 per level, e.g. level 10 costs 70; the number in this text is
                 // what LevelUPFunction charges.
                 ConsumeText.text = (50 + manager.loadSaveData.LJFLevel*2).ToString();
                 break;
             case SkillType.BHZ:
-                LevelSlider.value = (float)manager.loadSaveData.BHZLevel / (float)manager.SkillMax;
+                LevelSlider.value = (float)manager.loadSaveData.BHZLevel / manager.SkillMax;
                 LevelText.text = manager.loadSaveData.BHZLevel + "  /  " + manager.SkillMax;
                 ConsumeText.text = (50 + manager.loadSaveData.BHZLevel *2).ToString();
                 break;
             case SkillType.ZLP:
-                LevelSlider.value = (float)manager.loadSaveData.ZLPLevel / (float)manager.SkillMax;
+                LevelSlider.value = (float)manager.loadSaveData.ZLPLevel / manager.SkillMax;
                 LevelText.text = manager.loadSaveData.ZLPLevel + "  /  " + manager.SkillMax;
                 ConsumeText.text = (50 + manager.loadSaveData.ZLPLevel*2).ToString();
                 break;
             case SkillType.ZYZC:
-                LevelSlider.value = (float)manager.loadSaveData.ZYZCLevel / (float)manager.SkillMax;
+                LevelSlider.value = (float)manager.loadSaveData.ZYZCLevel / manager.SkillMax;
                 LevelText.text = manager.loadSaveData.ZYZCLevel + "  /  " + manager.SkillMax;
                 ConsumeText.text = (50 + manager.loadSaveData.ZYZCLevel*2).ToString();
                 break;
