@@ -8,7 +8,7 @@ using UnityEngine.EventSystems;
 public class ClickCar_Script : MonoBehaviour,IPointerDownHandler,IPointerUpHandler
 {
     private Car_Script car_Script;
-    private Vector3 oldPostion;
+    private Vector3 oldPosition;
     // Start is called before the first frame update
     void Start()
     {
@@ -17,7 +17,7 @@ public class ClickCar_Script : MonoBehaviour,IPointerDownHandler,IPointerUpHandl
 
     public void OnPointerDown(PointerEventData eventData)
     {
-        oldPostion = ReturnMousePos();
+        oldPosition = ReturnMousePos();
     }
 
     public void OnPointerUp(PointerEventData eventData)
@@ -25,7 +25,7 @@ public class ClickCar_Script : MonoBehaviour,IPointerDownHandler,IPointerUpHandl
 
             // Both positions are projected onto the car's depth plane, so the distance is in world
             // units, not pixels.
-            if (Vector3.Distance(ReturnMousePos(),oldPostion) < 0.3f)
+            if (Vector3.Distance(ReturnMousePos(),oldPosition) < 0.3f)
             {
                 Debug.Log("点击了");
                 car_Script.SubIndexFunction();

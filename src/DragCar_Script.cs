@@ -8,7 +8,7 @@ using UnityEngine.EventSystems;
 public class DragCar_Script : MonoBehaviour,IPointerDownHandler, IPointerUpHandler
 {
     private Car_Script car_Script;
-    private Vector3 oldPostion;
+    private Vector3 oldPosition;
     // Start is called before the first frame update
     void Start()
     {
@@ -16,14 +16,14 @@ public class DragCar_Script : MonoBehaviour,IPointerDownHandler, IPointerUpHandl
     }
     public void OnPointerDown(PointerEventData eventData)
     {
-        oldPostion = ReturnMousePos();
+        oldPosition = ReturnMousePos();
     }
 
     public void OnPointerUp(PointerEventData eventData)
     {
         // The Vector3 arguments convert to Vector2 here, so depth is dropped and only x and y
         // movement counts.
-        if (Vector2.Distance(ReturnMousePos() , oldPostion ) > 0.65f)
+        if (Vector2.Distance(ReturnMousePos() , oldPosition ) > 0.65f)
         {
             car_Script.SubIndexFunction();
 

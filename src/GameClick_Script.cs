@@ -24,9 +24,9 @@ public class GameClick_Script : MonoBehaviour
     }
     public void GameStartClickFunction()
     {
-        StartCoroutine(LoadLeaver());
+        StartCoroutine(LoadLevel());
     }
-    IEnumerator LoadLeaver()
+    IEnumerator LoadLevel()
     {
         // The start flag blocks a second load while one is already running.
         if (start)

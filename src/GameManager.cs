@@ -340,9 +340,9 @@ public class GameManager : MonoBehaviour
     }
     public void GameStartUIScenes()
     {
-        StartCoroutine(LoadLeaver());
+        StartCoroutine(LoadLevel());
     }
-    IEnumerator LoadLeaver()
+    IEnumerator LoadLevel()
     {
         // start blocks overlapping scene operations. If one is already running, this call ends
         // after one frame without loading anything.

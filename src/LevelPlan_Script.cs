@@ -31,15 +31,15 @@ public class LevelPlan_Script : MonoBehaviour
             // 66 and above uses bgId[2].
             if (progress >= 33 && progress < 66)
             {
-                SetBGSpite(1);
+                SetBGSprite(1);
             }
             else if (progress >= 66)
             {
-                SetBGSpite(2);
+                SetBGSprite(2);
             }
             else
             {
-                SetBGSpite(0);
+                SetBGSprite(0);
             }
 
             // Once progress reaches 100, gameType leaves GameStart, so the loop exits after this
@@ -64,7 +64,7 @@ public class LevelPlan_Script : MonoBehaviour
         }
     }
 
-    private void SetBGSpite(int index)
+    private void SetBGSprite(int index)
     {
         // If a bgId has no matching sprite, the current background is kept.
         if (GameManager.manager.bgPhotoPairs.ContainsKey(levelManager_Script.bgId[index]))

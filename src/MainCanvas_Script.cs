@@ -9,13 +9,13 @@ public class MainCanvas_Script : MonoBehaviour
     void Start()
     {
         //设置Canvas匹配缩放比例
-        float standarWidth = 1080;
-        float standarHeight = 1920;
+        float standardWidth = 1080;
+        float standardHeight = 1920;
         float scalevel = 0f;
         float standarvel = 0f;
         float curWidth = Screen.width;
         float curHeight = Screen.height;
-        float stand = standarWidth / standarHeight;
+        float stand = standardWidth / standardHeight;
         float cur = curWidth / curHeight;
         // Screens narrower than 1080:1920 match width so the sides are not cut off; wider or equal
         // screens match height.
