@@ -89,11 +89,11 @@ public static class ExcelRead
     /// <summary>
     /// A row counts as empty only when every column is DBNull.
     /// </summary>
-    static bool IsEmptyRow(DataRow collect, int columnNum)
+    static bool IsEmptyRow(DataRow row, int columnNum)
     {
         for (int j = 0; j < columnNum; j++)
         {
-            if (!collect.IsNull(j))
+            if (!row.IsNull(j))
                 return false;
         }
         return true;

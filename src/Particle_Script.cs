@@ -38,17 +38,17 @@ public class Particle_Script : MonoBehaviour
                     return -1;
                 }
                 //总时长 = 发射延迟 + （持续时间 或者 生命周期）
-                float time = 0;
+                float systemTime = 0;
                 // With no rate over time only the burst matters, so length is delay plus lifetime;
                 // otherwise emission lasts for the duration, so the larger of duration and
                 // lifetime is used.
                 if (pSys.emission.rateOverTimeMultiplier <= 0)
-                    time = pSys.main.startDelayMultiplier + pSys.main.startLifetimeMultiplier;  //开始延迟倍数 + 生命周期倍数
+                    systemTime = pSys.main.startDelayMultiplier + pSys.main.startLifetimeMultiplier;  //开始延迟倍数 + 生命周期倍数
                 else
-                    time = pSys.main.startDelayMultiplier + Mathf.Max(pSys.main.duration, pSys.main.startLifetimeMultiplier);  //开始延迟倍数 + 生命周期倍数 ( 最大值 持续时间 or 生命周期倍数)
+                    systemTime = pSys.main.startDelayMultiplier + Mathf.Max(pSys.main.duration, pSys.main.startLifetimeMultiplier);  //开始延迟倍数 + 生命周期倍数 ( 最大值 持续时间 or 生命周期倍数)
                 // The object is destroyed only after the longest system ends; an object with no
                 // enabled systems gets 0 and is destroyed right away.
-                if (time > maxTime) maxTime = time;
+                if (systemTime > maxTime) maxTime = systemTime;
             }
         }
         return maxTime;

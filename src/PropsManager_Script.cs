@@ -80,11 +80,11 @@ public class PropsManager_Script : MonoBehaviour
             // Each removal shifts the later items down by one, so each saved index is reduced by
             // the number already removed. For example, saved indices 1 and 3 become RemoveAt(1)
             // and then RemoveAt(2).
-            int selfJdex = 0;
+            int removedCount = 0;
             for (int i = 0; i < selfList.Count; i++)
             {
-                propsUI_Scripts.RemoveAt(selfList[i] - selfJdex);
-                selfJdex++;
+                propsUI_Scripts.RemoveAt(selfList[i] - removedCount);
+                removedCount++;
             }
 
             for (int i = 0; i < levelManager.propsDownTimeParent.Count; i++)

@@ -22,7 +22,7 @@ public class PropsMove_Script : Props_Script, IPointerDownHandler
     //间距
     float spacing;
 
-    bool ClickFunction;
+    bool clicked;
 
     // Start is called before the first frame update
     void Start()
@@ -143,9 +143,9 @@ public class PropsMove_Script : Props_Script, IPointerDownHandler
     public void OnPointerDown(PointerEventData eventData)
     {
         // Guards against a second tap before the object is actually destroyed.
-        if (ClickFunction)
+        if (clicked)
         { return; }
-        ClickFunction = true;
+        clicked = true;
 
 
         // QiPaoClick runs after DestroySelf; Unity destroys the object at the end of the frame, so
